@@ -1,0 +1,67 @@
+namespace com.solmeren.trustpay.client.ebus
+{
+
+	using JSON = com.solmeren.trustpay.client.JSON;
+	using DataVerifier = com.solmeren.trustpay.client.DataVerifier;
+	using TrxException = com.solmeren.trustpay.client.TrxException;
+	using TrxRequest = com.solmeren.trustpay.client.TrxRequest;
+	
+	/// <summary>
+	/// Registers a POS order. The message body comes from preAuthPaymentRequest, not from dicOrder.
+	/// </summary>
+	public class ConfirmPOSPaymentRequest:TrxRequest
+	{
+		
+		public System.Collections.Generic.Dictionary<string, string> dicOrder = null;
+		public System.Collections.Generic.Dictionary<string, string> preAuthPaymentRequest = null;	
+		
+		public ConfirmPOSPaymentRequest():base("EBUS")
+		{			 
+			dicOrder = new System.Collections.Generic.Dictionary<string, string>();
+			dicOrder["SubMerchantNo"] = "";
+			dicOrder["OrderDate"] = "";
+			dicOrder["OrderNo"] = "";
+			dicOrder["SequenceNo"] = "";
+			dicOrder["Amount"] = "";
+
+			// At this point only TrxType is present. Callers must add the order keys to this
+			// dictionary before checkRequest indexes them.
+			preAuthPaymentRequest = new System.Collections.Generic.Dictionary<string, string>();
+			preAuthPaymentRequest.Add("TrxType","RegisterPOSOrder");
+		}
+		
+		/// <summary> 交易请求包检查 </summary>
+		protected internal override void  checkRequest()
+		{
+			if (!(DataVerifier.isValidString(preAuthPaymentRequest["OrderNo"].ToString(), 60)))
+				throw new TrxException("1100", "商户提交的交易资料不合法", "交易编号不合法");
+			if (!(DataVerifier.isValidString(preAuthPaymentRequest["SequenceNo"].ToString(), 60)))
+				throw new TrxException("1100", "商户提交的交易资料不合法", "序列号不合法");
+			if (!(DataVerifier.isValidString(preAuthPaymentRequest["SubMerchantNo"].ToString(), 60)))
+				throw new TrxException("1100", "商户提交的交易资料不合法", "子商户号不合法");
+			if (!(DataVerifier.isValidDate(preAuthPaymentRequest["OrderDate"].ToString())))
+				throw new TrxException("1100", "商户提交的交易资料不合法", "订单日期不合法");
+			if (!(DataVerifier.isValidAmount(System.Decimal.Parse(preAuthPaymentRequest["Amount"].ToString()), 2)))
+				throw new TrxException("1100", "商户提交的交易资料不合法", "订单金额不合法");			
+		}
+		
+		protected internal override string RequestJSONMessage
+		{
+			get
+			{
+				try
+				{
+					ConfirmPOSPaymentRequest ts = this;
+					// dicOrder is not serialised; only preAuthPaymentRequest is sent.
+					var objstr = JSON.WriteDictionary(ts.preAuthPaymentRequest);
+					objstr += "}";
+					return objstr;
+				}
+				catch (System.Exception ex)
+				{
+					throw new TrxException("1304", "解压缩交易记录时发生错误", ex.Message);
+				}
+			}
+		}
+	}
+}
