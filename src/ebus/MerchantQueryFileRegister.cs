@@ -6,7 +6,6 @@ using System.IO;
 using System.IO.Compression;
 using com.solmeren.trustpay.client;
 using com.solmeren.trustpay.client.ebus;
-using com.solmeren.trustpay.client.ebus.mms;
 using ICSharpCode.SharpZipLib.Zip;
 namespace com.solmeren.trustpay.client.ebus
 {

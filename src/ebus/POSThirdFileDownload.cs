@@ -4,7 +4,6 @@ using System.Web;
 using System.IO.Compression;
 using com.solmeren.trustpay.client;
 using com.solmeren.trustpay.client.ebus;
-using com.solmeren.trustpay.client.ebus.mms;
 
 //刷宝账单下载
 namespace com.solmeren.trustpay.client.ebus

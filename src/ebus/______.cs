@@ -7,8 +7,6 @@ using System.IO.Compression;
 using System.Web;
 using com.solmeren.trustpay.client;
 using com.solmeren.trustpay.client.ebus;
-using com.solmeren.trustpay.client.ebus.mms;
-using com.solmeren.trustpay.client.core;
 //会员信息管理
 namespace com.solmeren.trustpay.client.ebus
 {

@@ -1,0 +1,24 @@
+using System;
+using System.Text;
+
+namespace com.solmeren.trustpay.client
+{
+	//本类实现功能:
+	//            ●字符串与字节数组的转换,用于按字节计算长度
+	public class SupportClass
+	{
+		//取得字符串的UTF-8字节数组
+		public static byte[] ToByteArray(string aString)
+		{
+			return Encoding.UTF8.GetBytes(aString);
+		}
+
+		//将字节数组转换为sbyte数组
+		public static sbyte[] ToSByteArray(byte[] aBytes)
+		{
+			sbyte[] tSBytes = new sbyte[aBytes.Length];
+			Buffer.BlockCopy(aBytes, 0, tSBytes, 0, aBytes.Length);
+			return tSBytes;
+		}
+	}
+}
