@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+using static com.solmeren.trustpay.client.tests.TrustPayTestSupport;
+
+namespace com.solmeren.trustpay.client.tests
+{
+	//J1, J2, J4, J5, J10: 经平台替身提交请求、签名、日志
+	public class PlatformTests
+	{
+		[Fact]
+		public void ARequestIsAcceptedAndItsFieldsAreReadBack()
+		{
+			AssertAccepted(SamplePayment("ON-J1"), "PayReq", "OrderNo", "ON-J1");
+			Assert.Equal("笔记本", JSON.GetArrayValue("OrderItems")[0]["ProductName"]);
+			MerchantConfig.verifySign();
+		}
+
+		[Fact]
+		public void ARequestThatFailsItsChecksGives1101()
+		{
+			ebus.PaymentRequest tRequest = SamplePayment("ON-BAD");
+			tRequest.dicOrder["CurrencyCode"] = "840";
+			Assert.Equal("1101", Post(tRequest));
+			Assert.Equal("商户提交的交易资料不合法", JSON.GetKeyValue("ErrorMessage"));
+		}
+
+		[Fact]
+		public void NoPlatformListeningGives1201()
+		{
+			Assert.Equal("1201", RunIsolated(PostSample, "TrustPayServerPort=18489"));
+		}
+
+		[Fact]
+		public void ARequiredSettingLeftEmptyGives1001()
+		{
+			Assert.Equal("1001", RunIsolated(PostSample, "TrustPayServerName="));
+		}
+
+		private static void PostSample()
+		{
+			SamplePayment("ON-ISOLATED").postJSONRequest();
+			SetResult(JSON.GetKeyValue("ReturnCode"));
+		}
+
+		[Fact]
+		public void EachMerchantSignsWithItsOwnKeyAndID()
+		{
+			string tOrderNo = "ON-J2-" + Guid.NewGuid().ToString("N");
+			Assert.Equal("0000", Post(SamplePayment(tOrderNo), 2));
+			Assert.Matches("\"MerchantID\":\"" + Merchant2 + "\"\\},\"TrxRequest\":\\{[^\\n]*\"OrderNo\":\"" + tOrderNo + "\"", ReadLog());
+			Assert.Equal("1008", Post(SamplePayment("ON-J2"), 3));
+		}
+
+		[Fact]
+		public void GenSignatureGivesASignedMessageForAForm()
+		{
+			string tSigned = SamplePayment("ON-J4").genSignature(1);
+			Assert.DoesNotContain("\"", tSigned);
+			Match tParts = Regex.Match(tSigned.Replace("&quot;", "\""), "^\\{\"Message\":(.*),\"Signature-Algorithm\":\"SHA1withRSA\",\"Signature\":\"(.*)\"\\}$");
+			Assert.Contains("\"MerchantID\":\"" + Merchant1 + "\"", tParts.Groups[1].Value);
+			Assert.True(MerchantVerify("certs/" + Merchant1 + ".cer", tParts.Groups[1].Value, tParts.Groups[2].Value));
+		}
+
+		[Fact]
+		public void SignsAnXmlMessageWithThePfxKey()
+		{
+			string tSigned = MerchantConfig.signXMLMessage(2, "<OrderNo>ON-J5</OrderNo>");
+			XMLDocument tDocument = new XMLDocument(tSigned);
+			Assert.Equal("<OrderNo>ON-J5</OrderNo>", tDocument.getValueNoNull("Message"));
+			Assert.Equal("SHA1withRSA", tDocument.getValueNoNull("Signature-Algorithm"));
+			Assert.True(MerchantVerify("certs/" + Merchant2 + ".cer", "<OrderNo>ON-J5</OrderNo>", tDocument.getValueNoNull("Signature")));
+		}
+
+		[Fact]
+		public void TheTransactionLogReachesTheLog4netFile()
+		{
+			string tOrderNo = "ON-J10-" + Guid.NewGuid().ToString("N");
+			Post(SamplePayment(tOrderNo));
+			Assert.Contains("\"OrderNo\":\"" + tOrderNo + "\"", ReadLog());
+		}
+
+		private static string ReadLog()
+		{
+			using (FileStream tStream = new FileStream(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TrustPayClient.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+				return new StreamReader(tStream).ReadToEnd();
+		}
+	}
+}
