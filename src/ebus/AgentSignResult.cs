@@ -24,12 +24,12 @@ namespace com.solmeren.trustpay.client.ebus
                 l.logNewLine("接收到的结果通知：\n[" + aMessage + "]");
 
                 Base64 b64 = new Base64();
-                // The decoded text is used only for logging. JSON.setJsonString receives the
-                // original encoded message.
+                // The decoded text is what JSON.setJsonString receives, so it is what is
+                // verified and read.
                 String s = Encoding.GetEncoding("gb2312").GetString(b64.decode(aMessage));
                 l.logNewLine("经过Base64解码后的结果通知：\n[" + s + "]");
 
-                JSON.setJsonString(aMessage);
+                JSON.setJsonString(s);
                 l.logNewLine("验证支付结果通知的签名：");
                 // This call throws a TrxException when the signature fails, and the handler below
                 // replaces the returned message.
