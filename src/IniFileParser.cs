@@ -31,7 +31,7 @@ namespace com.solmeren.trustpay.client
         public IniFileParser()
         {
             // Every key is always added even when the setting is absent, with a null value. So
-            // numberOfElements is always 21, and getValue returns null for both unknown tags and
+            // numberOfElements is always 22, and getValue returns null for both unknown tags and
             // unset settings.
             iKeyValue = new SortedList();
            
@@ -56,6 +56,7 @@ namespace com.solmeren.trustpay.client
             iKeyValue.Add("TrustPayIETrxURL",System.Configuration.ConfigurationSettings.AppSettings["TrustPayIETrxURL"]);
         	iKeyValue.Add("MerchantErrorURL",System.Configuration.ConfigurationSettings.AppSettings["MerchantErrorURL"]);
             iKeyValue.Add("TrustPayFileTrxURL",System.Configuration.ConfigurationSettings.AppSettings["TrustPayFileTrxURL"]);
+            iKeyValue.Add("LogPath",System.Configuration.ConfigurationSettings.AppSettings["LogPath"]);
         }
 
 

@@ -358,6 +358,10 @@ namespace com.solmeren.trustpay.client
 						if (tValue.Equals("TRUE"))
 							iIsLog = true;
 					}
+					//交易日志文档储存路径
+					tValue = getParameterByName("LogPath", false);
+					if (tValue != null)
+						iLogPath = tValue;
 
 					//读取商户号
 					//商户得到的商户号

@@ -247,7 +247,7 @@ namespace com.solmeren.trustpay.client
             String[] val = new String[2];
             for (int i = 0; i < jsom.Length; i++)
             {
-                val = jsom[i].Split(':');
+                val = jsom[i].Split(new char[] { ':' }, 2);
                 ht.Add(val[0], val[1]);
             }
             return ht;
