@@ -18,15 +18,14 @@ namespace com.solmeren.trustpay.client.ebus
 		public ConfirmPOSPaymentRequest():base("EBUS")
 		{			 
 			dicOrder = new System.Collections.Generic.Dictionary<string, string>();
-			dicOrder["SubMerchantNo"] = "";
-			dicOrder["OrderDate"] = "";
-			dicOrder["OrderNo"] = "";
-			dicOrder["SequenceNo"] = "";
-			dicOrder["Amount"] = "";
-
-			// At this point only TrxType is present. Callers must add the order keys to this
-			// dictionary before checkRequest indexes them.
+			// The order keys go into the dictionary that checkRequest indexes and the message is
+			// built from.
 			preAuthPaymentRequest = new System.Collections.Generic.Dictionary<string, string>();
+			preAuthPaymentRequest["SubMerchantNo"] = "";
+			preAuthPaymentRequest["OrderDate"] = "";
+			preAuthPaymentRequest["OrderNo"] = "";
+			preAuthPaymentRequest["SequenceNo"] = "";
+			preAuthPaymentRequest["Amount"] = "";
 			preAuthPaymentRequest.Add("TrxType","RegisterPOSOrder");
 		}
 		

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
+using com.solmeren.trustpay.client.ebus;
 using Xunit;
 using static com.solmeren.trustpay.client.tests.TrustPayTestSupport;
 
@@ -20,7 +21,7 @@ namespace com.solmeren.trustpay.client.tests
 		[Fact]
 		public void ARequestThatFailsItsChecksGives1101()
 		{
-			ebus.PaymentRequest tRequest = SamplePayment("ON-BAD");
+			PaymentRequest tRequest = SamplePayment("ON-BAD");
 			tRequest.dicOrder["CurrencyCode"] = "840";
 			Assert.Equal("1101", Post(tRequest));
 			Assert.Equal("商户提交的交易资料不合法", JSON.GetKeyValue("ErrorMessage"));

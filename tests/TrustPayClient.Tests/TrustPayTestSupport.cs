@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using com.solmeren.trustpay.client.ebus;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -52,25 +54,34 @@ namespace com.solmeren.trustpay.client.tests
 			Assert.Equal(aValue, JSON.GetKeyValue(aKey));
 		}
 
-		//一笔填写正确、含两件商品的支付请求
-		public static ebus.PaymentRequest SamplePayment(string aOrderNo)
+		//设定字典中的键值(键=值 成对)
+		public static Dictionary<string, string> Set(Dictionary<string, string> aDictionary, params string[] aPairs)
 		{
-			ebus.PaymentRequest tRequest = new ebus.PaymentRequest();
-			tRequest.dicOrder["PayTypeID"] = "ImmediatePay";
-			tRequest.dicOrder["OrderNo"] = aOrderNo;
-			tRequest.dicOrder["OrderAmount"] = "3.00";
-			tRequest.dicOrder["CurrencyCode"] = "156";
-			tRequest.dicOrder["OrderDate"] = "2026/12/13";
-			tRequest.dicOrder["OrderTime"] = "10:00:00";
-			tRequest.dicOrder["CommodityType"] = "0201";
-			tRequest.dicOrder["InstallmentMark"] = "0";
-			tRequest.dic.Add(1, new System.Collections.Generic.Dictionary<string, string> { { "ProductName", "笔记本" }, { "UnitPrice", "1.00" }, { "Qty", "1" } });
-			tRequest.dic.Add(2, new System.Collections.Generic.Dictionary<string, string> { { "ProductName", "钢笔" }, { "UnitPrice", "1.00" }, { "Qty", "2" } });
-			tRequest.dicRequest["PaymentType"] = "1";
-			tRequest.dicRequest["PaymentLinkType"] = "1";
-			tRequest.dicRequest["NotifyType"] = "0";
-			tRequest.dicRequest["ResultNotifyURL"] = "http://127.0.0.1/merchant/result";
-			tRequest.dicRequest["IsBreakAccount"] = "0";
+			for (int i = 0; i < aPairs.Length; i += 2)
+				aDictionary[aPairs[i]] = aPairs[i + 1];
+			return aDictionary;
+		}
+
+		public static Dictionary<string, string> Row(params string[] aPairs)
+		{
+			return Set(new Dictionary<string, string>(), aPairs);
+		}
+
+		//按支付类请求的共同字段填写订单、请求与两件商品
+		public static void FillPayment(Dictionary<string, string> aOrder, Dictionary<string, string> aRequest, Dictionary<int, Dictionary<string, string>> aItems, string aPayTypeID, string aOrderNo)
+		{
+			Set(aOrder, "PayTypeID", aPayTypeID, "OrderNo", aOrderNo, "OrderAmount", "3.00", "CurrencyCode", "156", "OrderDate", "2026/12/13", "OrderTime", "10:00:00", "InstallmentMark", "0");
+			Set(aOrder.ContainsKey("CommodityType") ? aOrder : aRequest, "CommodityType", "0201");
+			Set(aRequest, "PaymentType", "1", "PaymentLinkType", "1", "NotifyType", "0", "ResultNotifyURL", "http://127.0.0.1/merchant/result", "IsBreakAccount", "0");
+			aItems.Add(1, Row("ProductName", "笔记本", "UnitPrice", "1.00", "Qty", "1"));
+			aItems.Add(2, Row("ProductName", "钢笔", "UnitPrice", "1.00", "Qty", "2"));
+		}
+
+		//一笔填写正确、含两件商品的支付请求
+		public static PaymentRequest SamplePayment(string aOrderNo)
+		{
+			PaymentRequest tRequest = new PaymentRequest();
+			FillPayment(tRequest.dicOrder, tRequest.dicRequest, tRequest.dic, "ImmediatePay", aOrderNo);
 			return tRequest;
 		}
 
