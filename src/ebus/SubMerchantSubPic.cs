@@ -10,8 +10,7 @@ namespace com.solmeren.trustpay.client.ebus
 	using System.Text;
 	
 	/// <summary>
-	/// Certificate upload request. The constructor reads the file content before dicRequest is
-	/// built, because SubMerCertFile copies filestring at that moment.
+	/// Certificate upload request. The caller sets SubMerCertFile, as for SubMerchantSubFile.
 	/// </summary>
 	public class SubMerchantSubPic:TrxRequest
 	{
@@ -23,12 +22,12 @@ namespace com.solmeren.trustpay.client.ebus
 		public System.Collections.Generic.Dictionary<string, string> dicRequest = null;
 		
 		public SubMerchantSubPic ():base("EBUS")
-		{ ReadFile("D://564047zx.sql");
+		{
 			dicRequest = new System.Collections.Generic.Dictionary<string, string>();
 			dicRequest["TrxType"] = "UploadSubMerCert";
 			dicRequest["SubMerNo"] = "11";
-			// This is a snapshot of filestring. It stays null if the path is a directory, and
-			// later changes to filestring are not picked up.
+			// This is a snapshot of filestring, which is still null here. Later changes to
+			// filestring are not picked up.
 			dicRequest["SubMerCertFile"] = filestring;
 			dicRequest["File"] = "111";
 			dic = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.Dictionary<string, string>>();
