@@ -1,5 +1,5 @@
 // 网上支付平台的替身(stand-in):不是平台本身,仅让本程序库在本机上端到端运行。
-// 在127.0.0.1上以HTTP接收TrxRequest.sendMessage提交的报文,按MerchantID找到商户证书
+// 在127.0.0.1上的/trustpay/路径下以HTTP接收TrxRequest.sendMessage提交的报文,按MerchantID找到商户证书
 // (证书目录下的<MerchantID>.cer),验证商户签名,再以平台测试私钥(TrustPay.pfx)签名并以gb2312返回:
 // {"MSG":{"Message":{"Version":"V3.0.0","Format":"JSON","TrxResponse":{"ReturnCode":..,"ErrorMessage":..,<请求的TrxRequest成员>}},
 //  "Signature-Algorithm":"SHA1withRSA","Signature":..}}
@@ -25,7 +25,7 @@ namespace TrustPayStubs
 		{
 			iCertDir = aCertDir;
 			iPlatformKey = (RSACryptoServiceProvider)new X509Certificate2(Path.Combine(aCertDir, "TrustPay.pfx"), aPassword).PrivateKey;
-			iListener.Prefixes.Add("http://127.0.0.1:" + aPort + "/");
+			iListener.Prefixes.Add("http://127.0.0.1:" + aPort + "/trustpay/");
 		}
 
 		//在后台线程启动,返回时已开始监听
