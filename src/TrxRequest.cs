@@ -82,7 +82,7 @@ namespace com.solmeren.trustpay.client
 				
 				//1. 准备交易电文:
 				//1.0 根据商户编号指定配置数据
-				if (aMerchantNo < 0 || aMerchantNo > MerchantConfig.MerchantNum)
+				if (aMerchantNo < 1 || aMerchantNo > MerchantConfig.MerchantNum)
 				{
 					throw new TrxException("1008", "指定的商户配置编号不合法", "配置文件中商户数为" + MerchantConfig.MerchantNum + ", " + "但是请求指定的商户配置编号为" + aMerchantNo + "！");
 				}
@@ -334,7 +334,7 @@ namespace com.solmeren.trustpay.client
 				
 				//1. 准备交易电文:
 				//1.0 根据商户编号指定配置数据
-				if (aMerchantNo < 0 || aMerchantNo > MerchantConfig.MerchantNum)
+				if (aMerchantNo < 1 || aMerchantNo > MerchantConfig.MerchantNum)
 				{
 					throw new TrxException("1008", "指定的商户配置编号不合法", "配置文件中商户数为" + MerchantConfig.MerchantNum + ", " + "但是请求指定的商户配置编号为" + aMerchantNo + "！");
 				}

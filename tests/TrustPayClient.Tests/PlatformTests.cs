@@ -52,6 +52,8 @@ namespace com.solmeren.trustpay.client.tests
 			Assert.Equal("0000", Post(SamplePayment(tOrderNo), 2));
 			Assert.Matches("\"MerchantID\":\"" + Merchant2 + "\"\\},\"TrxRequest\":\\{[^\\n]*\"OrderNo\":\"" + tOrderNo + "\"", ReadLog());
 			Assert.Equal("1008", Post(SamplePayment("ON-J2"), 3));
+			Assert.Equal("1008", Post(SamplePayment("ON-J2"), 0));
+			Assert.Equal("1008", Assert.Throws<TrxException>(() => SamplePayment("ON-J4").genSignature(0)).Code);
 		}
 
 		[Fact]
