@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using com.solmeren.trustpay.client.ebus;
 using Xunit;
+using static com.solmeren.trustpay.client.tests.TrustPayTestSupport;
 
 namespace com.solmeren.trustpay.client.tests
 {
@@ -103,7 +104,7 @@ namespace com.solmeren.trustpay.client.tests
 		[Fact]
 		public void IniFileParserReadsAnIniFile()
 		{
-			string tFile = Path.Combine(Path.GetTempPath(), "trustpay-" + Guid.NewGuid().ToString("N") + ".ini");
+			string tFile = TempPath(".ini");
 			File.WriteAllText(tFile, "# comment\n; comment\n Indented=1\nTrustPayServerName=127.0.0.1 # note\nMerchantCertPassword=\"a b\"\nEnableLog=true;x\n");
 			IniFileParser tParser = new IniFileParser(tFile);
 			Assert.Equal(3, tParser.numberOfElements());

@@ -11,7 +11,7 @@ namespace com.solmeren.trustpay.client.tests
 	{
 		private static string SmallFile(string aText)
 		{
-			string tFile = Path.Combine(Path.GetTempPath(), "trustpay-" + Guid.NewGuid().ToString("N") + ".csv");
+			string tFile = TempPath(".csv");
 			File.WriteAllText(tFile, aText);
 			return tFile;
 		}

@@ -54,6 +54,12 @@ namespace com.solmeren.trustpay.client.tests
 			Assert.Equal(aValue, JSON.GetKeyValue(aKey));
 		}
 
+		//临时目录下不重复的路径
+		public static string TempPath(string aSuffix)
+		{
+			return Path.Combine(Path.GetTempPath(), "trustpay-" + Guid.NewGuid().ToString("N") + aSuffix);
+		}
+
 		//设定字典中的键值(键=值 成对)
 		public static Dictionary<string, string> Set(Dictionary<string, string> aDictionary, params string[] aPairs)
 		{

@@ -5,6 +5,7 @@ using System.Text;
 using com.solmeren.trustpay.client.ebus;
 using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
+using static com.solmeren.trustpay.client.tests.TrustPayTestSupport;
 
 namespace com.solmeren.trustpay.client.tests
 {
@@ -13,7 +14,7 @@ namespace com.solmeren.trustpay.client.tests
 	{
 		private static string NewFolder()
 		{
-			string tFolder = Path.Combine(Path.GetTempPath(), "trustpay-" + Guid.NewGuid().ToString("N"));
+			string tFolder = TempPath("");
 			Directory.CreateDirectory(tFolder);
 			return tFolder;
 		}
