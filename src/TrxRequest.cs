@@ -122,6 +122,7 @@ namespace com.solmeren.trustpay.client
                 JSON.setJsonString(lResponseJsonString);
 
 				iLogWriter.logNewLine("验证网上支付平台响应报文的签名：");
+					MerchantConfig.verifySign();
 					iLogWriter.log("正确");
 					
 					iLogWriter.logNewLine("生成交易响应对象：");
@@ -133,7 +134,7 @@ namespace com.solmeren.trustpay.client
 				if (iLogWriter != null)
 					iLogWriter.logNewLine("错误代码：[" + e.Code + "]    错误信息：[" + e.Message + "]");
                 //组织报错信息
-                lResponseJsonString = "{\"ReturnCode\":\"" + e.Code + "\";\"ErrorMessage\":\"" + e.Message + "\"}";
+                lResponseJsonString = "{\"ReturnCode\":\"" + e.Code + "\",\"ErrorMessage\":\"" + JSON.EscapeString(e.Message) + "\"}";
                 JSON.setJsonString(lResponseJsonString);
 			}
 			catch (System.Exception e)
@@ -141,7 +142,7 @@ namespace com.solmeren.trustpay.client
 				if (iLogWriter != null)
 					iLogWriter.logNewLine("错误代码：[1999]    错误信息：[系统发生无法预期的错误 - " + e.Message + "]");
                 //组织报错信息
-                lResponseJsonString = "{\"ReturnCode\":\"" + "1999" + "\";\"ErrorMessage\":\"系统发生无法预期的错误 - " + e.Message + "\"}";
+                lResponseJsonString = "{\"ReturnCode\":\"" + "1999" + "\",\"ErrorMessage\":\"系统发生无法预期的错误 - " + JSON.EscapeString(e.Message) + "\"}";
                 JSON.setJsonString(lResponseJsonString);
 			}
 			
@@ -377,11 +378,13 @@ namespace com.solmeren.trustpay.client
 					iLogWriter.logNewLine("错误代码：[1999]    错误信息：[系统发生无法预期的错误 - " + e.Message + "]");
 				throw new TrxException("1999", "系统发生无法预期的错误 - " + e.Message);
 			}
-			
-			if (iLogWriter != null)
+			finally
 			{
-				iLogWriter.logNewLine("交易结束==================================================");
-				iLogWriter.closeWriter();
+				if (iLogWriter != null)
+				{
+					iLogWriter.logNewLine("交易结束==================================================");
+					iLogWriter.closeWriter();
+				}
 			}
 			
 			return strMac;

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace com.solmeren.trustpay.client
 {
@@ -27,7 +28,7 @@ namespace com.solmeren.trustpay.client
         /// 功能说明：字典类型转json字符串
         /// </summary>
         /// <param name="dic">字典类型数据</param>
-        /// <returns>返回json字符串</returns>
+        /// <returns>返回json字符串,对象不含结尾的"}",由调用者补上</returns>
         ///修改历史：2010-10-15 初始化
         public static string WriteDictionary(IDictionary dic)
         {
@@ -39,10 +40,10 @@ namespace com.solmeren.trustpay.client
                 if (bln)
                     sb.Append(",");
                 sb.Append("\"");
-                sb.Append(key.Key);
+                sb.Append(EscapeString(Convert.ToString(key.Key)));
                 sb.Append("\":");
                 sb.Append("\"");
-                sb.Append(key.Value);
+                sb.Append(EscapeString(Convert.ToString(key.Value)));
                 sb.Append("\"");
                 bln = true;
             }
@@ -67,7 +68,7 @@ namespace com.solmeren.trustpay.client
                 sb.Append(str);
                 bln = true;
             }
-            sb.Append("}]");
+            sb.Append(bln ? "}]" : "]");
             return sb.ToString();
         }
         /// <summary>
@@ -87,7 +88,7 @@ namespace com.solmeren.trustpay.client
                 return "";
             while (true)
             {
-                if (str.Substring(index - 1, 1).Equals("\"") && str.Substring(index + aTag.Length, 1).Equals("\""))
+                if (str.Substring(index - 1, 1).Equals("\"") && str.Substring(index + aTag.Length, 1).Equals("\"") && str[index + aTag.Length + 1] == ':')
                     break;
                 index = str.IndexOf(aTag, index + 1);
                 if (index == -1)
@@ -95,12 +96,20 @@ namespace com.solmeren.trustpay.client
             }
             size = aTag.Length;
             index += size + 2;
+            while (Char.IsWhiteSpace(str[index]))
+                index++;
             string result = "";
             cur = str[index];
             if (cur == '{')
                 result = GetObjectValue(index, aTag, str);
-            if (cur == '"')
+            else if (cur == '"')
                 result = GetStringValue(index, aTag, str);
+            else
+            {
+                //数字、布尔等不带引号的值
+                int end = str.IndexOfAny(new char[] { ',', '}', ']' }, index);
+                result = str.Substring(index, (end == -1 ? str.Length : end) - index).Trim();
+            }
             return result;
         }
         /// <summary>
@@ -153,7 +162,11 @@ namespace com.solmeren.trustpay.client
             while (true)
             {
                 cur = json[index++];
-                if (cur != '"')
+                if (cur == '\\')
+                {
+                    buff.Append(json[index++]);
+                }
+                else if (cur != '"')
                 {
                     buff.Append(cur);
                 }
@@ -178,11 +191,11 @@ namespace com.solmeren.trustpay.client
             Dictionary<int, Hashtable> Result = new Dictionary<int, Hashtable>();
             Hashtable ht = new Hashtable();
             StringBuilder buff = new StringBuilder();
-            int index = str.IndexOf(aTag);
+            int index = str.IndexOf("\"" + aTag + "\":");
             if (index == -1)
                 return Result;
             int size = aTag.Length;
-            index += size + 2;
+            index += size + 3;
             int count = index;
             int temp = 0;
             while (true)
@@ -241,17 +254,23 @@ namespace com.solmeren.trustpay.client
             Hashtable ht = new Hashtable();
             int star = json.IndexOf("{");
             int length = json.Length;
-            json = json.Substring(star + 1, length - 2);
-            json = json.Replace("\"", "");
-            String[] jsom = json.Split(',');
+            json = json.Substring(star + 1, length - star - 2);
+            //只在引号以外的逗号处拆开
+            String[] jsom = Regex.Split(json, ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
             String[] val = new String[2];
             for (int i = 0; i < jsom.Length; i++)
             {
-                val = jsom[i].Split(new char[] { ':' }, 2);
-                ht.Add(val[0], val[1]);
+                val = jsom[i].Replace("\"", "").Split(new char[] { ':' }, 2);
+                if (val.Length == 2)
+                    ht.Add(val[0], val[1]);
             }
             return ht;
         }
 
+        //转义json字符串中的反斜线与双引号
+        internal static string EscapeString(string aText)
+        {
+            return aText.Replace("\\", "\\\\").Replace("\"", "\\\"");
+        }
     }
 }

@@ -42,17 +42,18 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 // The error JSON is loaded into the JSON state, so later reads see ReturnCode and
                 // ErrorMessage instead of the notification fields.
-                aMessage = "{\"ReturnCode\":\"" + e.Code + "\",\"ErrorMessage\":\"" + e.Message + "\"}";
+                aMessage = "{\"ReturnCode\":\"" + e.Code + "\",\"ErrorMessage\":\"" + JSON.EscapeString(e.Message) + "\"}";
                 l.log("验证失败！\n");
                 JSON.setJsonString(aMessage);
             }
-
-            // The writer is closed only on paths that reach this line. Exceptions other than
-            // TrxException skip it and propagate.
-            if (l != null)
+            // Exceptions other than TrxException propagate, after the writer is closed.
+            finally
             {
-                l.logNewLine("交易结束==================================================");
-                l.closeWriter();
+                if (l != null)
+                {
+                    l.logNewLine("交易结束==================================================");
+                    l.closeWriter();
+                }
             }
             return aMessage;
 

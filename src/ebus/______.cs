@@ -555,13 +555,14 @@ namespace com.solmeren.trustpay.client.ebus
                 // null here.
                 logWriter.log("验证失败！\n");
             }
-
-            // The log is closed on success and after a TrxException. An exception that is not
-            // caught skips this step.
-            if (logWriter != null)
+            // The log is closed on every path, also when an exception that is not caught propagates.
+            finally
             {
-                logWriter.logNewLine("交易结束==================================================");
-                logWriter.closeWriter();
+                if (logWriter != null)
+                {
+                    logWriter.logNewLine("交易结束==================================================");
+                    logWriter.closeWriter();
+                }
             }
             // The method returns this object, so a call can be chained after construction.
             return this;

@@ -17,6 +17,8 @@ namespace com.solmeren.trustpay.client.tests
 				{ 2, new Dictionary<string, string> { { "ProductName", "b" } } }
 			};
 			Assert.Equal("[{\"ProductName\":\"a\"},{\"ProductName\":\"b\"}]", JSON.WriteDictionarys(tRows));
+			JSON.setJsonString(JSON.WriteDictionary(new Dictionary<string, string> { { "Name", "5\" \\ 笔" } }) + "}");
+			Assert.Equal("5\" \\ 笔", JSON.GetKeyValue("Name"));
 		}
 
 		[Fact]
@@ -28,6 +30,9 @@ namespace com.solmeren.trustpay.client.tests
 			Assert.Equal("7", JSON.GetKeyValue("No"));
 			Assert.Equal("", JSON.GetKeyValue("Amount"));
 			Assert.Equal("", JSON.GetKeyValue("Order"));
+			JSON.setJsonString("{\"Note\":\"Count\",\"Count\": 12,\"Paid\": true}");
+			Assert.Equal("12", JSON.GetKeyValue("Count"));
+			Assert.Equal("true", JSON.GetKeyValue("Paid"));
 		}
 
 		[Fact]
@@ -39,6 +44,11 @@ namespace com.solmeren.trustpay.client.tests
 			Assert.Equal("10:00:00", tItems[0]["OrderTime"]);
 			Assert.Equal("http://127.0.0.1:80/a", tItems[1]["URL"]);
 			Assert.Empty(JSON.GetArrayValue("Refunds"));
+			JSON.setJsonString("{\"OldOrderItems\":[{\"A\":\"1\"}],\"OrderItems\":[{\"Name\":\"a,b\"}, {\"Name\":\"c\"},{}]}");
+			tItems = JSON.GetArrayValue("OrderItems");
+			Assert.Equal("a,b", tItems[0]["Name"]);
+			Assert.Equal("c", tItems[1]["Name"]);
+			Assert.Empty(tItems[2]);
 			JSON.setJsonString("{\"OrderItems\":[]}");
 			Assert.Empty(JSON.GetArrayValue("OrderItems"));
 			Assert.Equal("a:b", JSON.ParseString("{\"K\":\"a:b\"}")["K"]);

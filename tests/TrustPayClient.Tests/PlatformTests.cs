@@ -45,6 +45,19 @@ namespace com.solmeren.trustpay.client.tests
 			SetResult(JSON.GetKeyValue("ReturnCode"));
 		}
 
+		private static void PostSampleForMessage()
+		{
+			SamplePayment("ON-ISOLATED").postJSONRequest();
+			SetResult(JSON.GetKeyValue("ReturnCode") + " " + JSON.GetKeyValue("ErrorMessage"));
+		}
+
+		[Fact]
+		public void TheReplyIsVerifiedWithThePlatformCertificate()
+		{
+			Assert.Equal("1302 网上支付平台的响应报文签名验证失败", RunIsolated(PostSampleForMessage, "TrustPayCertFile=certs/" + Merchant1 + ".cer"));
+			Assert.Equal("1002 无法读取证书文档[certs\\none.cer]！", RunIsolated(PostSampleForMessage, "TrustPayCertFile=certs\\none.cer"));
+		}
+
 		[Fact]
 		public void EachMerchantSignsWithItsOwnKeyAndID()
 		{
