@@ -75,9 +75,9 @@ namespace com.solmeren.trustpay.client
 			{
 	            //将定制参数的值放入iKeyValue中
 	            StreamReader lFileInputStream 	= new StreamReader(iFileName); //创建文件读取流
-	            // The first reader only supplies the stream; the text is decoded as UTF-7. Closing
+	            // The first reader only supplies the stream; the text is decoded as UTF-8. Closing
 	            // lReader closes that shared stream.
-	            StreamReader lReader 			= new StreamReader(lFileInputStream.BaseStream  , System.Text.Encoding.UTF7); //创读取流
+	            StreamReader lReader 			= new StreamReader(lFileInputStream.BaseStream  , System.Text.Encoding.UTF8); //创读取流
 	            
 	            // A fresh list per load means reload replaces all entries rather than merging.
 	            iKeyValue = new SortedList();
@@ -103,13 +103,15 @@ namespace com.solmeren.trustpay.client
         //parsingLine 解析一个串
         private void parsingLine(String aLine)
         {
-            // A line without '=' makes lEqual -1, and Substring throws. The key is everything
+            // A line without '=', such as a section header, is skipped. The key is everything
             // before '=' untrimmed: "A = 1" gives key "A " and value "".
             int lEqual = aLine.IndexOf("="); //查找等号的位置
+            if (lEqual < 0)
+                return;
             int lBegin = lEqual+1;
             int lEnd = aLine.Length;
 			// The value ends at the first '#', ';' or space. If a '"' comes first, it runs to the
-			// last '"' without the quotes: K="a b" gives "a b".
+			// last '"' without the quotes: K="a b" gives "a b"; without a closing '"', to the end.
 			for(int i=lBegin ; i<lEnd ; i++)
 			{
 				if(aLine[i] == '#' || aLine[i] == ';' ||aLine[i] ==' ') //遇到注释标记
@@ -119,7 +121,8 @@ namespace com.solmeren.trustpay.client
 				}
 				else if(aLine[i] == '"')
 				{
-					lEnd = aLine.LastIndexOf("\"");
+					if (aLine.LastIndexOf("\"") > i)
+						lEnd = aLine.LastIndexOf("\"");
 					lBegin++;
 					break;
 				}

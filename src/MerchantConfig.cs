@@ -253,10 +253,10 @@ namespace com.solmeren.trustpay.client
 					{
 						//设置配置文档名称
 						string tRESOURCE_NAME = System.Environment.GetEnvironmentVariable("TrustMerchantIniFile");
-						if(tRESOURCE_NAME == null)
+						if(tRESOURCE_NAME == null && File.Exists(RESOURCE_NAME))
 							tRESOURCE_NAME = RESOURCE_NAME;
-						//设定装载资源档
-						iResourceBundle = new IniFileParser();     
+						//设定装载资源档:有配置文档时读取该文档,否则读取应用程序配置(AppSettings)
+						iResourceBundle = tRESOURCE_NAME == null ? new IniFileParser() : new IniFileParser(tRESOURCE_NAME);
 					}
 					catch (Exception)
 					{

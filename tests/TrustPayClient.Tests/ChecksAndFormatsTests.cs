@@ -105,9 +105,10 @@ namespace com.solmeren.trustpay.client.tests
 		public void IniFileParserReadsAnIniFile()
 		{
 			string tFile = TempPath(".ini");
-			File.WriteAllText(tFile, "# comment\n; comment\n Indented=1\nTrustPayServerName=127.0.0.1 # note\nMerchantCertPassword=\"a b\"\nEnableLog=true;x\n");
+			File.WriteAllText(tFile, "# comment\n; comment\n Indented=1\nTrustPayServerName=127.0.0.1 # note\nMerchantCertPassword=\"a b\"\nEnableLog=true;x\nSignServerPassword=a+b\n");
 			IniFileParser tParser = new IniFileParser(tFile);
-			Assert.Equal(3, tParser.numberOfElements());
+			Assert.Equal(4, tParser.numberOfElements());
+			Assert.Equal("a+b", tParser.getValue("SignServerPassword"));
 			Assert.Equal("127.0.0.1", tParser.getValue("TrustPayServerName"));
 			Assert.Equal("a b", tParser.getValue("MerchantCertPassword"));
 			Assert.Equal("true", tParser.getValue("EnableLog"));

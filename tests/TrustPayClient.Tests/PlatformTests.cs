@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using com.solmeren.trustpay.client.ebus;
 using Xunit;
@@ -56,6 +57,22 @@ namespace com.solmeren.trustpay.client.tests
 		{
 			Assert.Equal("1302 网上支付平台的响应报文签名验证失败", RunIsolated(PostSampleForMessage, "TrustPayCertFile=certs/" + Merchant1 + ".cer"));
 			Assert.Equal("1002 无法读取证书文档[certs\\none.cer]！", RunIsolated(PostSampleForMessage, "TrustPayCertFile=certs\\none.cer"));
+		}
+
+		[Fact]
+		public void SettingsComeFromTheIniFileThatTheEnvironmentNames()
+		{
+			string tFile = TempPath(".ini");
+			File.WriteAllLines(tFile, System.Configuration.ConfigurationManager.AppSettings.AllKeys.Select(k => k + "=" + System.Configuration.ConfigurationManager.AppSettings[k]));
+			Environment.SetEnvironmentVariable("TrustMerchantIniFile", tFile);
+			try
+			{
+				Assert.Equal("0000", RunIsolated(PostSample, "TrustPayServerName="));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("TrustMerchantIniFile", null);
+			}
 		}
 
 		[Fact]
