@@ -27,9 +27,7 @@ namespace com.solmeren.trustpay.client.ebus
        public BatchRegSubMerInfo()
            : base("EBUS")
        {
-           // The SubMerInfoFile entry takes the value filestring has at this point, which is null.
-           // A later change to filestring, for example by ReadFile, does not change this
-           // dictionary entry; the entry must be set again by hand.
+           // The SubMerInfoFile entry starts out null; ReadFile sets it to the file's text.
            dicRequest = new Dictionary<string, string>
           {
               {"TrxType","BatchRegSubMerInfo"},
@@ -111,6 +109,7 @@ namespace com.solmeren.trustpay.client.ebus
                // The whole file is decoded as UTF-8. A file in another encoding turns into
                // replacement characters rather than throwing.
                filestring = Encoding.UTF8.GetString(by);
+               dicRequest["SubMerInfoFile"] = filestring;
                fs.Close();
            }
        }

@@ -102,6 +102,7 @@ namespace com.solmeren.trustpay.client.ebus
                 int r = fsQueryModel.Read(filebyte, 0, (int)fsQueryModel.Length);
 
                 filestring = System.Text.Encoding.UTF8.GetString(filebyte);
+                dicRequest["SubMerInfoFile"] = filestring;
 
                 fsQueryModel.Close();
             }

@@ -7,8 +7,7 @@ using ICSharpCode.SharpZipLib.Zip;
 namespace com.solmeren.trustpay.client.ebus
 {
     /// <summary>
-    /// File upload request; dicRequest captures filestring when it is constructed, so FileContent
-    /// stays null even after ReadFile runs.
+    /// File upload request; ReadFile puts the file's text into FileContent.
     /// </summary>
     public class MerchantFileRegister : TrxRequest
     {
@@ -124,6 +123,7 @@ namespace com.solmeren.trustpay.client.ebus
                 // The file is decoded as UTF-8, so files in other encodings are decoded
                 // incorrectly.
                 filestring = UTF8Encoding.UTF8.GetString(byData);
+                dicRequest["FileContent"] = filestring;
                 fs1.Close();
             }
         }

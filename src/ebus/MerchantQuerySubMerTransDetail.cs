@@ -117,14 +117,16 @@ namespace com.solmeren.trustpay.client.ebus
             }
             else
             {
-                FileStream fs1 = new FileStream(FilePath, FileMode.Open);
-                byte[] byData = new byte[(int)fs1.Length];
-                int i = fs1.Read(byData, 0, (int)fs1.Length);
+                using (FileStream fs1 = new FileStream(FilePath, FileMode.Open))
+                {
+                    byte[] byData = new byte[(int)fs1.Length];
+                    int i = fs1.Read(byData, 0, (int)fs1.Length);
 
 
-                // The bytes are decoded as UTF-8 regardless of the file's actual encoding.
-                filestring = UTF8Encoding.UTF8.GetString(byData);
-                fs1.Close();
+                    // The bytes are decoded as UTF-8 regardless of the file's actual encoding.
+                    filestring = UTF8Encoding.UTF8.GetString(byData);
+                    fs1.Close();
+                }
             }
         }
 

@@ -10,8 +10,8 @@ namespace com.solmeren.trustpay.client.ebus
 	using System.Text;
 	using ICSharpCode.SharpZipLib.Zip;
 	/// <summary>
-	/// Certificate upload request. The file fields are copied into dicRequest when the object is
-	/// constructed.
+	/// Certificate upload request. ReadFile, subMerNo and deviceId fill SubMerCertFile, SubMerNo and
+	/// DeviceId in dicRequest.
 	/// </summary>
 	public class SubMerchantSubFile:TrxRequest
 	{
@@ -30,8 +30,8 @@ namespace com.solmeren.trustpay.client.ebus
 			dicRequest = new System.Collections.Generic.Dictionary<string, string>();
 			dicRequest["TrxType"] = "UploadSubMerCertNew";
 			// Field initialisers have not been assigned by a caller yet, so SubMerNo,
-			// SubMerCertFile and DeviceId start out null. They only get values if dicRequest is
-			// set again after construction.
+			// SubMerCertFile and DeviceId start out null. ReadFile and the message take the
+			// fields that the caller sets later.
 			dicRequest["SubMerNo"] = subMerNo;
 			dicRequest["SubMerCertFile"] = filestring;
 			dicRequest["File"] = "111";
@@ -88,7 +88,7 @@ namespace com.solmeren.trustpay.client.ebus
 		}
 
 		/// <summary>
-		/// Loads the whole file as UTF-8 text into filestring. A directory path is skipped without
+		/// Loads the whole file as UTF-8 text into filestring and SubMerCertFile. A directory path is skipped without
 		/// error.
 		/// </summary>
 		public void ReadFile(string FilePath)
@@ -107,6 +107,7 @@ Console.WriteLine(FilePath);
 					byte[] b = new byte[(int)fs.Length];
 					int r = fs.Read(b, 0, (int)fs.Length);
 					filestring = Encoding.UTF8.GetString(b);
+					dicRequest["SubMerCertFile"] = filestring;
 					bool sign = true;
 					fs.Close();
 					bool isBlAddr = false;
@@ -122,6 +123,10 @@ Console.WriteLine(FilePath);
 				try
 				{
 					SubMerchantSubFile ts = this;
+					if (ts.subMerNo != null)
+						ts.dicRequest["SubMerNo"] = ts.subMerNo;
+					if (ts.deviceId != null)
+						ts.dicRequest["DeviceId"] = ts.deviceId;
 					// Only dicRequest is serialised. The item, split and scene collections are not
 					// included.
 					var objstr = JSON.WriteDictionary(ts.dicRequest);

@@ -25,9 +25,8 @@ namespace com.solmeren.trustpay.client.ebus
 		{
 			dicRequest = new System.Collections.Generic.Dictionary<string, string>();
 			dicRequest["TrxType"] = "UploadSubMerCert";
-			dicRequest["SubMerNo"] = "11";
-			// This is a snapshot of filestring, which is still null here. Later changes to
-			// filestring are not picked up.
+			dicRequest["SubMerNo"] = "";
+			// filestring is still null here; ReadFile sets SubMerCertFile to the file's text.
 			dicRequest["SubMerCertFile"] = filestring;
 			dicRequest["File"] = "111";
 			dic = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.Dictionary<string, string>>();
@@ -50,8 +49,8 @@ namespace com.solmeren.trustpay.client.ebus
 		}
 
 		/// <summary>
-		/// Reads the whole file as UTF-8 text into filestring. A directory path leaves filestring
-		/// unchanged, and a missing file throws from FileStream.
+		/// Reads the whole file as UTF-8 text into filestring and SubMerCertFile. A directory path
+		/// leaves filestring unchanged, and a missing file throws from FileStream.
 		/// </summary>
 		public void ReadFile(string FilePath)
 		{
@@ -69,6 +68,7 @@ Console.WriteLine(FilePath);
 					byte[] b = new byte[(int)fs.Length];
 					int r = fs.Read(b, 0, (int)fs.Length);
 					filestring = Encoding.UTF8.GetString(b);
+					dicRequest["SubMerCertFile"] = filestring;
 					bool sign = true;
 					fs.Close();
 					bool isBlAddr = false;

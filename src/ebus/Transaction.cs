@@ -832,8 +832,7 @@ namespace com.solmeren.trustpay.client.ebus
     public class TransferRefund : TrxRequest
     {
         /// <summary>
-        /// TrxType is PlatSubCustomPay, the same as in the class below. Two requests with the same
-        /// fields therefore produce identical messages.
+        /// Has the same fields and checks as PlatSubCustomPay below, under its own TrxType.
         /// </summary>
         public TransferRefund()
             : base("EBUS")
@@ -845,7 +844,7 @@ namespace com.solmeren.trustpay.client.ebus
                 {   "PlatSubMerchantNo", ""}, 
                 {   "Amount", ""}, 
                 {   "Remark", ""},
-               {   "TrxType", "PlatSubCustomPay"  }
+               {   "TrxType", "TransferRefund"  }
             };
             dic = new Dictionary<int, Dictionary<string, string>>();
         }
@@ -904,7 +903,7 @@ namespace com.solmeren.trustpay.client.ebus
     public class PlatSubCustomPay : TrxRequest
     {
         /// <summary>
-        /// Has the same fields, fixed TrxType and checks as TransferRefund.
+        /// Has the same fields and checks as TransferRefund.
         /// </summary>
         public PlatSubCustomPay()
             : base("EBUS")

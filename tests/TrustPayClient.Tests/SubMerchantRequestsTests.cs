@@ -118,7 +118,6 @@ namespace com.solmeren.trustpay.client.tests
 		{
 			BatchUpdateSubMerInfo tRequest = new BatchUpdateSubMerInfo();
 			tRequest.ReadFile(SmallFile("SM1,二号店"));
-			tRequest.dicRequest["SubMerInfoFile"] = tRequest.filestring;
 			AssertAccepted(tRequest, "BatchUpdateSubMerInfo", "SubMerInfoFile", "SM1,二号店");
 		}
 
@@ -163,8 +162,12 @@ namespace com.solmeren.trustpay.client.tests
 		{
 			SubMerchantSubFile tRequest = new SubMerchantSubFile();
 			string tZip = tRequest.ZipFileToBase64String(SmallFile("证件"));
-			Set(tRequest.dicRequest, "SubMerNo", "SM1", "SubMerCertFile", tZip, "DeviceId", "D1");
+			tRequest.dicRequest["SubMerCertFile"] = tZip;
+			tRequest.subMerNo = "SM1";
+			tRequest.deviceId = "D1";
 			AssertAccepted(tRequest, "UploadSubMerCertNew", "SubMerCertFile", tZip);
+			Assert.Equal("SM1", JSON.GetKeyValue("SubMerNo"));
+			Assert.Equal("D1", JSON.GetKeyValue("DeviceId"));
 		}
 
 		[Fact]
@@ -172,7 +175,7 @@ namespace com.solmeren.trustpay.client.tests
 		{
 			SubMerchantSubPic tRequest = new SubMerchantSubPic();
 			tRequest.ReadFile(SmallFile("证件照片"));
-			Set(tRequest.dicRequest, "SubMerNo", "SM1", "SubMerCertFile", tRequest.filestring);
+			tRequest.dicRequest["SubMerNo"] = "SM1";
 			AssertAccepted(tRequest, "UploadSubMerCert", "SubMerCertFile", "证件照片");
 		}
 
@@ -183,6 +186,8 @@ namespace com.solmeren.trustpay.client.tests
 			string tZip = tRequest.ZipFileToBase64String(SmallFile("ON-PAY,3.00"));
 			Set(tRequest.dicRequest, "BatchDate", "2026/12/13", "BatchNo", "FB1", "FileContent", tZip);
 			AssertAccepted(tRequest, "FileRegister", "FileContent", tZip);
+			tRequest.ReadFile(SmallFile("ON-PAY,4.00"));
+			AssertAccepted(tRequest, "FileRegister", "FileContent", "ON-PAY,4.00");
 		}
 
 		[Fact]

@@ -68,7 +68,7 @@ namespace com.solmeren.trustpay.client.tests
 		{
 			TransferRefund tRequest = new TransferRefund();
 			Set(tRequest.merchantInfoRequest, "OrderNo", "ON-FRC2", "PlatSubCustomNo", "SC1", "PlatSubMerchantNo", "SM1", "Amount", "10.00");
-			AssertAccepted(tRequest, "PlatSubCustomPay", "PlatSubCustomNo", "SC1");
+			AssertAccepted(tRequest, "TransferRefund", "PlatSubCustomNo", "SC1");
 			tRequest.merchantInfoRequest["Amount"] = "";
 			AssertRefused(tRequest, "1101", "交易金额未设定！");
 		}
