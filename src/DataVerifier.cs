@@ -109,9 +109,8 @@ namespace com.solmeren.trustpay.client
 			if(aExp>=0)
 			{
 				// Decimal keeps its scale, so 12.300m prints as "12.300" and counts three
-				// decimals. The search is for '.', so it depends on the current culture's decimal
-				// separator.
-				string lAmount  = aAmount.ToString();
+				// decimals. The amount is written with '.' whatever the current culture.
+				string lAmount  = aAmount.ToString(System.Globalization.CultureInfo.InvariantCulture);
 				int lDotPostion	= lAmount.IndexOf('.');
 				if(lDotPostion==-1)
 				{//没有小数点
@@ -124,6 +123,15 @@ namespace com.solmeren.trustpay.client
 				}
 			}
 			return lResult;
+		}
+
+		/// <summary>
+		/// isValidAmount 金额字串合法性检查，空的或非数字的金额不合法
+		/// </summary>
+		public static bool isValidAmount(string aAmount,int aExp)
+		{
+			Decimal lAmount;
+			return Decimal.TryParse(aAmount, out lAmount) && isValidAmount(lAmount, aExp);
 		}
 
 		[STAThread]

@@ -30,9 +30,10 @@ namespace com.solmeren.trustpay.client.ebus
             //批次总笔数检查
             if (agentBatch == null)
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批次信息不允许为空");
-            if (int.Parse(agentBatch["AgentCount"].ToString()) != dic.Count)
+            int tAgentCount;
+            if (!int.TryParse(agentBatch["AgentCount"].ToString(), out tAgentCount) || tAgentCount != dic.Count)
             {
-                throw new TrxException("1101", "商户提交的交易资料不合法", "批内明细合计笔数(" + dic.Count + ")与批次的总笔数(" + int.Parse(agentBatch["AgentCount"].ToString()) + ")不符");
+                throw new TrxException("1101", "商户提交的交易资料不合法", "批内明细合计笔数(" + dic.Count + ")与批次的总笔数(" + agentBatch["AgentCount"] + ")不符");
             }
             //批次总笔数检查(不能超过10000笔)
             if (dic.Count > 10000)
@@ -60,7 +61,7 @@ namespace com.solmeren.trustpay.client.ebus
             if (!DataVerifier.isValidTime(agentBatch["BatchTime"].ToString()))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批次时间格式不正确");
 
-            if (!DataVerifier.isValidAmount(decimal.Parse(agentBatch["AgentAmount"].ToString()), 2))
+            if (!DataVerifier.isValidAmount(agentBatch["AgentAmount"].ToString(), 2))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批量授权扣款总金额不正确");
             if ((!DataVerifier.isValid(agentBatch["AgentCount"].ToString())) || int.Parse(agentBatch["AgentCount"].ToString()) > 10000)
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批量授权扣款总笔数不合法");
@@ -78,7 +79,7 @@ namespace com.solmeren.trustpay.client.ebus
                     throw new TrxException("1100", "商户提交的交易资料不合法", "交易编号不合法");
                 if ((dic[count]["AgentSignNo"].ToString()).Equals(""))
                     throw new TrxException("1100", "商户提交的交易资料不合法", "授权支付签约号不合法");
-                if (!DataVerifier.isValidAmount(decimal.Parse(dic[count]["OrderAmount"].ToString()), 2))
+                if (!DataVerifier.isValidAmount(dic[count]["OrderAmount"].ToString(), 2))
                     throw new TrxException("1100", "商户提交的交易资料不合法", "账单金额不合法");
 
                 if ((!dic[count]["CommodityType"].ToString().Length.Equals(4)))

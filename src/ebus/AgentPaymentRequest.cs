@@ -68,9 +68,7 @@ namespace com.solmeren.trustpay.client.ebus
             if (!dicRequest["CurrencyCode"].ToString().Equals("156"))
                 throw new TrxException("1100", "商户提交的交易资料不合法", "账单币种不合法");
 
-            // decimal.Parse throws on an empty or non-numeric Amount, and that error escapes as a
-            // FormatException rather than a TrxException.
-            if (!DataVerifier.isValidAmount(decimal.Parse(dicRequest["Amount"].ToString()), 2))
+            if (!DataVerifier.isValidAmount(dicRequest["Amount"].ToString(), 2))
                 throw new TrxException("1100", "商户提交的交易资料不合法", "账单金额不合法");
 
             //商品种类验证

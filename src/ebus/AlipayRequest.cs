@@ -153,7 +153,7 @@ namespace com.solmeren.trustpay.client.ebus
                 else if (!DataVerifier.isValidTime(dicOrder["OrderTime"].ToString()))
                     return "订单时间不合法";
 
-                else if (!DataVerifier.isValidAmount(decimal.Parse(dicOrder["OrderAmount"].ToString()), 2))
+                else if (!DataVerifier.isValidAmount(dicOrder["OrderAmount"].ToString(), 2))
                 {
                     return "订单金额不合法";
 

@@ -14,8 +14,8 @@ namespace com.solmeren.trustpay.client.ebus {
 		public Dictionary<int,Dictionary<String,String>> dic{set;get;}
 		/// <summary> 构造方法 </summary>
 		public BatchRefundRequest():base("EBUS") {
-			// TotalCount and TotalAmount start empty. Both must be set to numbers, because
-			// int.Parse and decimal.Parse fail on "".
+			// TotalCount and TotalAmount start empty. Both must be set to numbers, else
+			// checkRequest refuses them.
 			batchRefundRequest = new Dictionary<string,string>{
 				{"BatchNo",""},
 				{"BatchDate",""},
@@ -41,18 +41,19 @@ namespace com.solmeren.trustpay.client.ebus {
 				throw new TrxException("1100","商户提交的交易资料不完整","批次号不合法！");
 			// The allowed TotalCount range is 1 to 10000. TotalCount is not compared with the
 			// number of rows in dic, and TotalAmount is not compared with their sum.
-			if(!(int.Parse(batchRefundRequest["TotalCount"].ToString())>0))
+			int tTotalCount;
+			if(!int.TryParse(batchRefundRequest["TotalCount"].ToString(), out tTotalCount) || !(tTotalCount>0))
 				throw new TrxException("1100","商户提交的交易资料不合法","退款交易总笔数不能小于1笔");
-			if(int.Parse(batchRefundRequest["TotalCount"].ToString())>10000)
+			if(tTotalCount>10000)
 				throw new TrxException("1100","商户提交的交易资料不合法","退款交易总笔数不能大于10000笔");
-			if(!DataVerifier.isValidAmount(decimal.Parse(batchRefundRequest["TotalAmount"].ToString()),2))
+			if(!DataVerifier.isValidAmount(batchRefundRequest["TotalAmount"].ToString(),2))
 				throw new TrxException("1101","商户提交的交易资料不合法","退款交易总金额不合法！");
 			// An empty dic passes this loop. The rows are checked in key order, and the first bad
 			// row stops the check.
 			foreach(int i in dic.Keys) {
-				// SeqNo must parse as an int between 1 and 10000. A non-numeric SeqNo throws from
-				// int.Parse instead.
-				if(int.Parse(dic[i]["SeqNo"].ToString())<1 ||int.Parse(dic[i]["SeqNo"].ToString())>10000)
+				// SeqNo must parse as an int between 1 and 10000.
+				int tSeqNo;
+				if(!int.TryParse(dic[i]["SeqNo"].ToString(), out tSeqNo) || tSeqNo<1 || tSeqNo>10000)
 					throw new TrxException("1101","商户提交的交易资料不合法","退款订单明细中序号不合法！");
 				if(!DataVerifier.isValidString(dic[i]["OrderNo"],60))
 					throw new TrxException("1101","商户提交的交易资料不合法","退款订单明细中原交易编号不合法！");
@@ -60,7 +61,7 @@ namespace com.solmeren.trustpay.client.ebus {
 					throw new TrxException("1101","商户提交的交易资料不合法","退款订单明细中交易编号不合法！");
 				if(!dic[i]["CurrencyCode"].ToString().Equals("156"))
 					throw new TrxException("1101","商户提交的交易资料不合法","退款订单明细中交易币种不合法！");
-				if(!DataVerifier.isValidAmount(decimal.Parse(dic[i]["RefundAmount"].ToString()),2))
+				if(!DataVerifier.isValidAmount(dic[i]["RefundAmount"].ToString(),2))
 					throw new TrxException("1101","商户提交的交易资料不合法","退款订单明细中交易金额不合法！");
 			}		
 		}

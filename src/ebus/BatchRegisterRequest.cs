@@ -43,9 +43,8 @@ namespace com.solmeren.trustpay.client.ebus
         {
             foreach (int i in dic.Keys)
             {
-                // Every detail entry must contain SubAmt. decimal.Parse throws on an empty or
-                // non-numeric value before the amount check runs.
-                if (!DataVerifier.isValidAmount(decimal.Parse(dic[i]["SubAmt"].ToString()), 2))
+                // Every detail entry must contain SubAmt, a valid amount.
+                if (!DataVerifier.isValidAmount(dic[i]["SubAmt"].ToString(), 2))
                     throw new TrxException("1101", "商户提交的交易资料不合法", "订单明细中交易金额不合法！");
             }
         }

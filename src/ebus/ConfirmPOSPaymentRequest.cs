@@ -40,7 +40,7 @@ namespace com.solmeren.trustpay.client.ebus
 				throw new TrxException("1100", "商户提交的交易资料不合法", "子商户号不合法");
 			if (!(DataVerifier.isValidDate(preAuthPaymentRequest["OrderDate"].ToString())))
 				throw new TrxException("1100", "商户提交的交易资料不合法", "订单日期不合法");
-			if (!(DataVerifier.isValidAmount(System.Decimal.Parse(preAuthPaymentRequest["Amount"].ToString()), 2)))
+			if (!(DataVerifier.isValidAmount(preAuthPaymentRequest["Amount"].ToString(), 2)))
 				throw new TrxException("1100", "商户提交的交易资料不合法", "订单金额不合法");			
 		}
 		

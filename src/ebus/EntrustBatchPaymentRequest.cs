@@ -51,9 +51,10 @@ namespace com.solmeren.trustpay.client.ebus
 			    throw new TrxException("1101", "商户提交的交易资料不合法", "批次信息不允许为空");
 			
 			//批次中的总笔数和批量授权扣款会话编号
-			if ( int.Parse(agentBatch["TotalCount"].ToString())!= dic.Count)
+			int tTotalCount;
+			if (!int.TryParse(agentBatch["TotalCount"].ToString(), out tTotalCount) || tTotalCount != dic.Count)
 			{
-			   throw new TrxException("1101", "商户提交的交易资料不合法", "批内明细合计笔数(" + dic.Count + ")与批次的总笔数(" + int.Parse(agentBatch["TotalCount"].ToString()) + ")不符");
+			   throw new TrxException("1101", "商户提交的交易资料不合法", "批内明细合计笔数(" + dic.Count + ")与批次的总笔数(" + agentBatch["TotalCount"] + ")不符");
 			}
 			// With 10001 entries and TotalCount 10001, the count match passes, and this limit is
 			// what rejects the batch.
@@ -83,7 +84,7 @@ namespace com.solmeren.trustpay.client.ebus
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批次日期格式不正确"); 
             if (!DataVerifier.isValidTime(agentBatch["BatchTime"].ToString()))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批次时间格式不正确");
-            if (!DataVerifier.isValidAmount(decimal.Parse(agentBatch["TotalAmount"].ToString()), 2))
+            if (!DataVerifier.isValidAmount(agentBatch["TotalAmount"].ToString(), 2))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批量授权扣款总金额不正确");
             if (!DataVerifier.isValid(agentBatch["TotalCount"].ToString()) || int.Parse(agentBatch["TotalCount"].ToString()) > 10000)
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批量授权扣款总笔数不合法");
@@ -101,7 +102,7 @@ namespace com.solmeren.trustpay.client.ebus
                     throw new TrxException("1100", "商户提交的交易资料不合法", "交易编号不合法");
                 if (string.IsNullOrEmpty(dic[i]["EntrustSignNo"].ToString()) )
                     throw new TrxException("1100", "商户提交的交易资料不合法", "授权支付签约号不合法");
-                if (!DataVerifier.isValidAmount(decimal.Parse(dic[i]["OrderAmount"].ToString()), 2))
+                if (!DataVerifier.isValidAmount(dic[i]["OrderAmount"].ToString(), 2))
                     throw new TrxException("1100", "商户提交的交易资料不合法", "账单金额不合法");
                 if (!DataVerifier.isValid(dic[i]["BusinessCode"].ToString()))
                     throw new TrxException("1100", "商户提交的交易资料不合法", "业务种类不合法");

@@ -60,9 +60,7 @@ namespace com.solmeren.trustpay.client.ebus
             if (!dicRequest["CurrencyCode"].ToString().Equals("156"))
                 throw new TrxException("1100", "商户提交的交易资料不合法", "账单币种不合法");
 
-            // decimal.Parse throws a FormatException on an empty or non-numeric Amount before the
-            // range check runs. That exception is not wrapped in a TrxException.
-            if (!DataVerifier.isValidAmount(decimal.Parse(dicRequest["Amount"].ToString()), 2))
+            if (!DataVerifier.isValidAmount(dicRequest["Amount"].ToString(), 2))
                 throw new TrxException("1100", "商户提交的交易资料不合法", "账单金额不合法");
 
              //分账标志和分帐信息检验

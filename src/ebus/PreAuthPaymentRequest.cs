@@ -47,9 +47,8 @@ namespace com.solmeren.trustpay.client.ebus
                 throw new TrxException("1100", "商户提交的交易资料不合法", "订单日期不合法");
             if (!DataVerifier.isValidTime(dicOrder["OrderTime"].ToString()))
                 throw new TrxException("1100", "商户提交的交易资料不合法", "订单时间不合法");
-            // Decimal.Parse throws on an empty amount, so OrderAmount must be set even when
-            // cancelling.
-            if (!DataVerifier.isValidAmount(Decimal.Parse(dicOrder["OrderAmount"].ToString()), 2))
+            // An empty amount is refused, so OrderAmount must be set even when cancelling.
+            if (!DataVerifier.isValidAmount(dicOrder["OrderAmount"].ToString(), 2))
                 throw new TrxException("1100", "商户提交的交易资料不合法", "订单金额不合法");
             if (dicOrder["CurrencyCode"].ToString() != "156")
                 throw new TrxException("1100", "商户提交的交易资料不合法", "交易币种不合法");

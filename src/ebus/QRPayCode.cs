@@ -168,9 +168,7 @@ namespace com.solmeren.trustpay.client.ebus
             if (dicOrder["CommodityType"].ToString().Length != 4)
                 return "商品种类不合法";
 
-            // decimal.Parse throws on an empty or non-numeric amount, so bad input surfaces as an
-            // exception rather than as this message.
-            if (!DataVerifier.isValidAmount(decimal.Parse(dicOrder["OrderAmount"].ToString()), 2))
+            if (!DataVerifier.isValidAmount(dicOrder["OrderAmount"].ToString(), 2))
                 return "订单金额不合法";
 
             if (dicOrder["CurrencyCode"].ToString() != "156")

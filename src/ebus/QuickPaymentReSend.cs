@@ -48,7 +48,7 @@ namespace com.solmeren.trustpay.client.ebus
                 return "订单日期不合法";
             else if (!DataVerifier.isValidTime(dicOrder["OrderTime"].ToString())) 
                 return "订单时间不合法";
-            else if (!DataVerifier.isValidAmount(Decimal.Parse(dicOrder["OrderAmount"].ToString()), 2)) 
+            else if (!DataVerifier.isValidAmount(dicOrder["OrderAmount"].ToString(), 2)) 
                 return "订单金额不合法";
             else if (dicOrder["CurrencyCode"].ToString() != "156") 
                 return "设定交易币种错误";

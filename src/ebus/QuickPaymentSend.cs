@@ -49,9 +49,7 @@ namespace com.solmeren.trustpay.client.ebus {
 			// 156 is the only currency code accepted.
 			if(!dicOrder["CurrencyCode"].ToString().Equals("156"))
 				throw new TrxException("1101","商户提交的交易资料不合法","交易币种不合法！");
-			// decimal.Parse throws a FormatException on an empty or non-numeric amount, before
-			// isValidAmount runs. That exception is not converted into a TrxException.
-			if(!DataVerifier.isValidAmount(decimal.Parse(dicOrder["OrderAmount"].ToString()),2))
+			if(!DataVerifier.isValidAmount(dicOrder["OrderAmount"].ToString(),2))
 				throw new TrxException("1100","商户提交的交易资料不完整","订单金额不合法");
 			if(!DataVerifier.isValidDate(dicOrder["OrderDate"]))
 				throw new TrxException("1100","商户提交的交易资料不完整","订单日期不合法");

@@ -49,8 +49,8 @@ namespace com.solmeren.trustpay.client.ebus {
 				throw new TrxException("1100","商户提交的交易资料不完整","订单时间不合法！");
 			if(dicRequest["CurrencyCode"].ToString()!="156")
 				throw new TrxException("1100","商户提交的交易资料不完整","设定交易币种不合法！");
-			// TrxAmount must parse as a decimal. An empty value throws from decimal.Parse.
-			if(!DataVerifier.isValidAmount(decimal.Parse(dicRequest["TrxAmount"].ToString()),2))
+			// TrxAmount must parse as a decimal. An empty value is refused.
+			if(!DataVerifier.isValidAmount(dicRequest["TrxAmount"].ToString(),2))
 				throw new TrxException("1101","商户提交的交易资料不合法","交易金额不合法！");
 			// Used only to detect duplicate SplitMerchantID values. Its contents are not sent.
 			Dictionary<string,string> tsp = new Dictionary<string, string>();

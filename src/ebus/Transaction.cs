@@ -258,9 +258,7 @@ namespace com.solmeren.trustpay.client.ebus
 				if (!dicOrder["CommodityType"].ToString().Length.Equals(4))
 					return "商品种类不合法";
 				
-				// decimal.Parse throws FormatException for an empty or non-numeric OrderAmount.
-				// That exception escapes checkRequest instead of being returned as a message.
-				if (!DataVerifier.isValidAmount(decimal.Parse(dicOrder["OrderAmount"].ToString()), 2))
+				if (!DataVerifier.isValidAmount(dicOrder["OrderAmount"].ToString(), 2))
 					return "订单金额不合法";
 				// Only currency code "156" is accepted.
 				if (!dicOrder["CurrencyCode"].ToString().Equals("156"))

@@ -132,7 +132,7 @@ namespace com.solmeren.trustpay.client.ebus
 					return "订单时间不合法";
 				else if (!(dicRequest["CommodityType"].ToString().Length == 4))	
 					return "商品种类不合法";
-				else if (!(DataVerifier.isValidAmount(System.Decimal.Parse(dicOrder["OrderAmount"].ToString()), 2)))
+				else if (!(DataVerifier.isValidAmount(dicOrder["OrderAmount"].ToString(), 2)))
 					return "订单金额不合法";
 				else if (!(dicOrder["CurrencyCode"].ToString().Equals("156")))
 					return "设定交易币种错误";

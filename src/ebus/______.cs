@@ -274,9 +274,9 @@ namespace com.solmeren.trustpay.client.ebus
                 "商户提交的交易资料不完整",
                 "交易编号不合法！");
 
-            // Decimal.Parse runs before isValidAmount, so text that is not a number throws
-            // FormatException instead of a TrxException. The 2 is passed to isValidAmount.
-            if (!DataVerifier.isValidAmount(Decimal.Parse(dicRequest["Amount"].ToString()), 2))
+            // Text that is not a number is refused as an invalid amount. The 2 is passed to
+            // isValidAmount.
+            if (!DataVerifier.isValidAmount(dicRequest["Amount"].ToString(), 2))
                 throw new TrxException("1101",
                 "商户提交的交易资料不合法",
                 "交易金额不合法！");
