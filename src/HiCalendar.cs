@@ -109,8 +109,9 @@ namespace com.solmeren.trustpay.client
 							break;
 						case 'I' :  //用01、02、……来表示小时(12小时制)
 							lValue = this.iDateTime.Hour;
-							// Hours 13..23 become 1..11; 12 stays 12 and midnight prints "00".
+							// Hours 13..23 become 1..11; 12 stays 12 and midnight prints "12".
 							if (lValue>12) lValue -= 12;
+							if (lValue==0) lValue = 12;
 							if (lValue<10) lReturnStr += "0";
 							lReturnStr += lValue.ToString();
 							break;
