@@ -63,7 +63,7 @@ namespace com.solmeren.trustpay.client.ebus
 
             if (!DataVerifier.isValidAmount(agentBatch["AgentAmount"].ToString(), 2))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批量授权扣款总金额不正确");
-            if ((!DataVerifier.isValid(agentBatch["AgentCount"].ToString())) || int.Parse(agentBatch["AgentCount"].ToString()) > 10000)
+            if ((!DataVerifier.isValid(agentBatch["AgentCount"].ToString())) || tAgentCount > 10000)
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批量授权扣款总笔数不合法");
             if (!dicRequest["CurrencyCode"].ToString().Equals("156"))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "币种不合法");

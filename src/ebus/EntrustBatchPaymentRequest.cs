@@ -86,7 +86,7 @@ namespace com.solmeren.trustpay.client.ebus
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批次时间格式不正确");
             if (!DataVerifier.isValidAmount(agentBatch["TotalAmount"].ToString(), 2))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批量授权扣款总金额不正确");
-            if (!DataVerifier.isValid(agentBatch["TotalCount"].ToString()) || int.Parse(agentBatch["TotalCount"].ToString()) > 10000)
+            if (!DataVerifier.isValid(agentBatch["TotalCount"].ToString()) || tTotalCount > 10000)
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批量授权扣款总笔数不合法");
 
             if (!dicRequest["CurrencyCode"].ToString().Equals("156"))

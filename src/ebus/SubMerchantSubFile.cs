@@ -88,8 +88,8 @@ namespace com.solmeren.trustpay.client.ebus
 		}
 
 		/// <summary>
-		/// Loads the whole file as UTF-8 text into filestring and SubMerCertFile. A directory path is skipped without
-		/// error.
+		/// Loads the whole file as UTF-8 text into filestring and SubMerCertFile. A directory path
+		/// is skipped without error.
 		/// </summary>
 		public void ReadFile(string FilePath)
 		{
