@@ -110,8 +110,7 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    AgentBatchPaymentQueryRequest t = this;
-                    string requestJSON = JSON.WriteDictionary(t.agentBatchQueryRequest);
+                    string requestJSON = JSON.WriteDictionary(agentBatchQueryRequest);
                     // Closes the object that was left open by WriteDictionary.
                     requestJSON += "}";
                     return requestJSON;

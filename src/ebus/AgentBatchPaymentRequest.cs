@@ -111,16 +111,15 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    AgentBatchPaymentRequest lWithholdingRequest = this;
                     //基本信息
                     String lStrWithholdingRequest = "\"AgentBatch\":";
-                    lStrWithholdingRequest += JSON.WriteDictionary(lWithholdingRequest.agentBatch);
+                    lStrWithholdingRequest += JSON.WriteDictionary(agentBatch);
                     //明细
                     lStrWithholdingRequest += "},\"Details\":";
-                    lStrWithholdingRequest += JSON.WriteDictionarys(lWithholdingRequest.dic);
+                    lStrWithholdingRequest += JSON.WriteDictionarys(dic);
                     //完成最后闭合
                     lStrWithholdingRequest += "}";
-                    String lStrWithholdingRequest_Return = JSON.WriteDictionary(lWithholdingRequest.dicRequest);
+                    String lStrWithholdingRequest_Return = JSON.WriteDictionary(dicRequest);
                     lStrWithholdingRequest_Return += ",";
                     lStrWithholdingRequest_Return += lStrWithholdingRequest;
                     return lStrWithholdingRequest_Return;

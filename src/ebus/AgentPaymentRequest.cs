@@ -141,16 +141,15 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    AgentPaymentRequest t = this;
                     // OrderItems is always written, even when it is empty. checkRequest rejects an
                     // empty list, but this property does not check.
                     string requestJSON1 = "\"OrderItems\":";
-                    requestJSON1 += JSON.WriteDictionarys(t.dic);
+                    requestJSON1 += JSON.WriteDictionarys(dic);
 
-                    if (t.dicSplitAccInfo.Count != 0)
+                    if (dicSplitAccInfo.Count != 0)
                     {
                         requestJSON1 += ",\"SplitAccInfoItems\":";
-                        requestJSON1 += JSON.WriteDictionarys(t.dicSplitAccInfo);
+                        requestJSON1 += JSON.WriteDictionarys(dicSplitAccInfo);
                     }
 
                     requestJSON1 += "}";
@@ -158,7 +157,7 @@ namespace com.solmeren.trustpay.client.ebus
 
                     // The request fields come first, followed by a comma and then the items
                     // fragment, which carries the closing brace.
-                    String requestJSON = JSON.WriteDictionary(t.dicRequest);
+                    String requestJSON = JSON.WriteDictionary(dicRequest);
                     requestJSON += ",";
                     requestJSON += requestJSON1;
                     return requestJSON;

@@ -79,8 +79,7 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    AgentSignContractRequest t = this;
-                    string requestJSON = JSON.WriteDictionary(t.agentSignRequest);
+                    string requestJSON = JSON.WriteDictionary(agentSignRequest);
                     // Closes the object that was left open by WriteDictionary.
                     requestJSON += "}";
                     return requestJSON;

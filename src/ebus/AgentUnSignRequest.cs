@@ -42,10 +42,9 @@ namespace com.solmeren.trustpay.client.ebus
 			{
 				try
 				{
-					AgentUnSignRequest ts = this;
 					// The closing brace is appended here rather than by the writer, so this output
 					// and the writer's format must stay in step.
-					var objstr = JSON.WriteDictionary(ts.dicRequest);
+					var objstr = JSON.WriteDictionary(dicRequest);
 					objstr += "}";
 					return objstr;
 				}

@@ -208,16 +208,15 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    AlipayRequest t = this;
                     string requestJSON1 = "\"Order\":";
-                    requestJSON1 += JSON.WriteDictionary(t.dicOrder);
+                    requestJSON1 += JSON.WriteDictionary(dicOrder);
                     requestJSON1 += ",\"OrderItems\":";
-                    requestJSON1 += JSON.WriteDictionarys(t.dic);
+                    requestJSON1 += JSON.WriteDictionarys(dic);
 
-                    if (t.dicSplitAccInfo.Count != 0)
+                    if (dicSplitAccInfo.Count != 0)
                         { 
                         requestJSON1 += ",\"SplitAccInfoItems\":";
-                        requestJSON1 += JSON.WriteDictionarys(t.dicSplitAccInfo);
+                        requestJSON1 += JSON.WriteDictionarys(dicSplitAccInfo);
                     }
 
                     // The first brace closes Order's wrapper of OrderItems and the rest, and the
@@ -226,7 +225,7 @@ namespace com.solmeren.trustpay.client.ebus
 
                     // The top-level request fields come first, followed by a comma and the
                     // fragment that starts with "Order".
-                    string requestJSON = JSON.WriteDictionary(t.dicRequest);
+                    string requestJSON = JSON.WriteDictionary(dicRequest);
                     requestJSON += ",";
                     requestJSON += requestJSON1;
                     return requestJSON;

@@ -72,16 +72,15 @@ namespace com.solmeren.trustpay.client.ebus {
 				try {
 					// The rows are written under "OrderData" after the batch header and a comma.
 					// One brace closes the message.
-					BatchRefundRequest trx = this;
 					//添加订单信息
 					String orderinfomsg="\"OrderData\":";
-					orderinfomsg += JSON.WriteDictionarys(trx.dic);
+					orderinfomsg += JSON.WriteDictionarys(dic);
 
 					//增加"}"
 					orderinfomsg = orderinfomsg + "}";
 
 					//添加订单明细
-					String requestmsg = JSON.WriteDictionary(trx.batchRefundRequest);
+					String requestmsg = JSON.WriteDictionary(batchRefundRequest);
 					//增加分隔符","
 					requestmsg = requestmsg + ",";
 					//附加orderinfomsg

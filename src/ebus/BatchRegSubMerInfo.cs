@@ -119,10 +119,9 @@ namespace com.solmeren.trustpay.client.ebus
            {
                try
                {
-                   BatchRegSubMerInfo self = this;
                    // Only dicRequest is serialized. The other dictionaries and fields of this
                    // class are not part of the message.
-                   String sbJSON = JSON.WriteDictionary(self.dicRequest);
+                   String sbJSON = JSON.WriteDictionary(dicRequest);
                    // The closing brace is appended to the output of WriteDictionary to form the
                    // message. Every request class in this client builds its message the same way.
                    sbJSON = sbJSON + "}";

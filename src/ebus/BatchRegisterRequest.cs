@@ -56,13 +56,12 @@ namespace com.solmeren.trustpay.client.ebus
                 //交易端点与交易类型
                 try
                 {
-                    BatchRegisterRequest _request = this;
                     // OrderData is appended after the header fields; its brace closes the header
                     // object that WriteDictionary left open.
                     string sOrderJSON = "\"OrderData\":";
-                    sOrderJSON += JSON.WriteDictionarys(_request.dic);
+                    sOrderJSON += JSON.WriteDictionarys(dic);
                     sOrderJSON += "}";
-                    string sRequestJSON = JSON.WriteDictionary(_request.batchRegisterRequest);
+                    string sRequestJSON = JSON.WriteDictionary(batchRegisterRequest);
                     sRequestJSON += ",";
                     sRequestJSON += sOrderJSON;
                     return sRequestJSON;

@@ -50,9 +50,8 @@ namespace com.solmeren.trustpay.client.ebus
 			{
 				try
 				{
-					ConfirmPOSPaymentRequest ts = this;
 					// dicOrder is not serialised; only preAuthPaymentRequest is sent.
-					var objstr = JSON.WriteDictionary(ts.preAuthPaymentRequest);
+					var objstr = JSON.WriteDictionary(preAuthPaymentRequest);
 					objstr += "}";
 					return objstr;
 				}

@@ -60,17 +60,16 @@ namespace com.solmeren.trustpay.client.ebus
 				//交易端点与交易类型
 				try
 				{
-					Deposit _request = this;
 
 					// Only dicOrder is written under "Order"; the two closing braces end both the
 					// Order object and the enclosing request object.
 					string sOrderJSON = "\"Order\":";
-					sOrderJSON += JSON.WriteDictionary(_request.dicOrder);
+					sOrderJSON += JSON.WriteDictionary(dicOrder);
 					sOrderJSON += "}}";
 
 					// The request fields come first, and the comma joins them to the Order member,
 					// so this order must match the brace count above.
-					string sRequestJSON = JSON.WriteDictionary(_request.dicRequest);
+					string sRequestJSON = JSON.WriteDictionary(dicRequest);
 					sRequestJSON += ",";
 					sRequestJSON += sOrderJSON;
 

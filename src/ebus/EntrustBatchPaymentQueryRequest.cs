@@ -86,9 +86,8 @@ namespace com.solmeren.trustpay.client.ebus
 				//交易端点与交易类型			
 				try
 				{
-					EntrustBatchPaymentQueryRequest _request = this;
 					
-					string sAgentBatchJSON = JSON.WriteDictionary(_request.agentBatchQueryRequest);					
+					string sAgentBatchJSON = JSON.WriteDictionary(agentBatchQueryRequest);					
 					sAgentBatchJSON += "}";
 			       
 					return sAgentBatchJSON;

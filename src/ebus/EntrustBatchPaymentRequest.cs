@@ -118,17 +118,16 @@ namespace com.solmeren.trustpay.client.ebus
 				//交易端点与交易类型
 				try
 				{
-					EntrustBatchPaymentRequest _request = this;
 
 					string sOrderJSON = "\"EntrustBatch\":";					
-					sOrderJSON += JSON.WriteDictionary(_request.agentBatch);
+					sOrderJSON += JSON.WriteDictionary(agentBatch);
 					// The first brace closes the EntrustBatch object; the final one closes the
 					// request object that WriteDictionary on dicRequest left open.
 					sOrderJSON += "},\"Details\":";					
-					sOrderJSON += JSON.WriteDictionarys(_request.dic);
+					sOrderJSON += JSON.WriteDictionarys(dic);
 					sOrderJSON += "}";
 					
-					string sRequestJSON = JSON.WriteDictionary(_request.dicRequest);					
+					string sRequestJSON = JSON.WriteDictionary(dicRequest);					
 					sRequestJSON += ",";
 					sRequestJSON += sOrderJSON;
 			       

@@ -74,15 +74,14 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    EntrustPaymentRequest t = this;
-                    string requestJSON = JSON.WriteDictionary(t.dicRequest);
+                    string requestJSON = JSON.WriteDictionary(dicRequest);
                     string requestJSON1 = "";
                     // The SplitAccInfoItems member is written only when there are split items.
                     // With none, the output is the request fields plus the closing brace.
-                    if (t.dicSplitAccInfo.Count != 0)
+                    if (dicSplitAccInfo.Count != 0)
                     {
                         requestJSON1 += ",\"SplitAccInfoItems\":";
-                        requestJSON1 += JSON.WriteDictionarys(t.dicSplitAccInfo);
+                        requestJSON1 += JSON.WriteDictionarys(dicSplitAccInfo);
                     }
                     // The closing brace goes after the optional array so that the array stays
                     // inside the same object.

@@ -51,8 +51,7 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    EntrustSignForBankRequest t = this;
-                    string requestJSON = JSON.WriteDictionary(t.entrustSignRequest);
+                    string requestJSON = JSON.WriteDictionary(entrustSignRequest);
                     // Closes the object that was left open by WriteDictionary.
                     requestJSON += "}";
                     return requestJSON;

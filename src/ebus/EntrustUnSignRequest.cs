@@ -36,8 +36,7 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    EntrustUnSignRequest t = this;
-                    string requestJSON = JSON.WriteDictionary(t.entrustUnSignRequest);
+                    string requestJSON = JSON.WriteDictionary(entrustUnSignRequest);
                     // Closes the object that was left open by WriteDictionary.
                     requestJSON += "}";
                     return requestJSON;

@@ -30,9 +30,8 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    FundTransferApplyQuery lWithholdingRequest = this;
 
-                    String lStrWithholdingRequest_Return = JSON.WriteDictionary(lWithholdingRequest.fundTransferApplyQuery);
+                    String lStrWithholdingRequest_Return = JSON.WriteDictionary(fundTransferApplyQuery);
                     lStrWithholdingRequest_Return += "}";
                     
                     return lStrWithholdingRequest_Return;

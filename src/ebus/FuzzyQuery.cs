@@ -43,10 +43,9 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    FuzzyQuery self = this;
                     // Both entries are serialized, including TrxType, which tells the gateway
                     // which transaction this is.
-                    String sbJSON = JSON.WriteDictionary(self.dicRequest);
+                    String sbJSON = JSON.WriteDictionary(dicRequest);
                     // The closing brace is appended, in the same way as the other request classes.
                     sbJSON = sbJSON + "}";
                     return sbJSON;

@@ -47,15 +47,14 @@ namespace com.solmeren.trustpay.client.ebus
 			{
 				try
 				{
-					GuanteePaySendMQOrder ts = this;
-					var objstr = JSON.WriteDictionary(ts.dicRequest);
+					var objstr = JSON.WriteDictionary(dicRequest);
 					
 					// SplitAccInfoItems is written only when at least one split line exists. The
 					// final brace closes the root object in both cases.
-					if (ts.dicSplitAccInfo.Count != 0) 
+					if (dicSplitAccInfo.Count != 0) 
 					{
 					objstr += ",\"SplitAccInfoItems\":";
-					objstr += JSON.WriteDictionarys(ts.dicSplitAccInfo); 
+					objstr += JSON.WriteDictionarys(dicSplitAccInfo); 
 					}
 					
 					

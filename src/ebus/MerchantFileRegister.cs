@@ -134,9 +134,8 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    MerchantFileRegister _request = this;
 
-                    string sRequestJSON = JSON.WriteDictionary(_request.dicRequest);
+                    string sRequestJSON = JSON.WriteDictionary(dicRequest);
                     sRequestJSON += "}";
 
                     return sRequestJSON;

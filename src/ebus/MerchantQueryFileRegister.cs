@@ -114,9 +114,8 @@ namespace com.solmeren.trustpay.client.ebus
            {
                try
                {
-                   MerchantQueryFileRegister self = this;
                    // Only dicRequest reaches the gateway.
-                   String sbJSON = JSON.WriteDictionary(self.dicRequest);
+                   String sbJSON = JSON.WriteDictionary(dicRequest);
                    // The closing brace is appended to finish the message.
                    sbJSON = sbJSON + "}";
                    return sbJSON;

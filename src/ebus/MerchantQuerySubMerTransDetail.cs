@@ -136,11 +136,10 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    MerchantQuerySubMerTransDetail _request = this;
 
                     // Only dicRequest is sent; dic, dicOrder and dicH5SceneInfo are not part of
                     // the JSON.
-                    string sRequestJSON = JSON.WriteDictionary(_request.dicRequest);
+                    string sRequestJSON = JSON.WriteDictionary(dicRequest);
                     sRequestJSON += "}";
 
                     return sRequestJSON;

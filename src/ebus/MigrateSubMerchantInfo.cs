@@ -35,9 +35,8 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    MigrateSubMerchantInfo _request = this;
 
-                    string sRequestJSON = JSON.WriteDictionary(_request.dicRequest);
+                    string sRequestJSON = JSON.WriteDictionary(dicRequest);
                     // The extra closing brace is appended after JSON.WriteDictionary; the request
                     // body relies on it to close the object, so removing it leaves the JSON
                     // unbalanced.

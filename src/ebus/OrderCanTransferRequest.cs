@@ -43,10 +43,9 @@ namespace com.solmeren.trustpay.client.ebus
 			{
 				try
 				{
-					OrderCanTransferRequest ts = this;
 					// The closing brace is appended here, matching the other single-level
 					// requests.
-					var objstr = JSON.WriteDictionary(ts.dicRequest);
+					var objstr = JSON.WriteDictionary(dicRequest);
 					objstr += "}";
 					return objstr;
 				}

@@ -181,23 +181,22 @@ namespace com.solmeren.trustpay.client.ebus {
 				try {
 					// Layout: request fields, then "Order" holding the order dictionary, then
 					// "OrderItems", then an optional "SplitAccInfoItems", then "}}".
-					PaymentRequest trx = this;
 					//添加订单信息
 					String orderinfomsg="\"Order\":";
-					orderinfomsg += JSON.WriteDictionary(trx.dicOrder);
+					orderinfomsg += JSON.WriteDictionary(dicOrder);
 					//商品明细入报文
 					orderinfomsg += ",\"OrderItems\":";
-					orderinfomsg += JSON.WriteDictionarys(trx.dic);
+					orderinfomsg += JSON.WriteDictionarys(dic);
 					//分账信息入报文
-					if(trx.dicSplitAccInfo.Count != 0) {
+					if(dicSplitAccInfo.Count != 0) {
 						orderinfomsg += ",\"SplitAccInfoItems\":";
-						orderinfomsg += JSON.WriteDictionarys(trx.dicSplitAccInfo);
+						orderinfomsg += JSON.WriteDictionarys(dicSplitAccInfo);
 					}
 					//增加"}"
 					orderinfomsg += "}}";
 
 					//添加订单明细
-					String requestmsg = JSON.WriteDictionary(trx.dicRequest);
+					String requestmsg = JSON.WriteDictionary(dicRequest);
 					//增加分隔符","
 					requestmsg+= ",";
 					//附加orderinfomsg

@@ -60,16 +60,15 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    PreAuthPaymentRequest req = this;
 
                     String resultJson;
 
                     // The order is nested under "Order" after the TrxType dictionary. The first
                     // "}" closes Order and the last closes the outer object.
-                    resultJson = JSON.WriteDictionary(req.preAuthPaymentRequest);
+                    resultJson = JSON.WriteDictionary(preAuthPaymentRequest);
 
                     String sOrder = ",\"Order\":";
-                    sOrder += JSON.WriteDictionary(req.dicOrder);
+                    sOrder += JSON.WriteDictionary(dicOrder);
                     sOrder += "}";
                     resultJson += sOrder;
 

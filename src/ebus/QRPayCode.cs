@@ -202,22 +202,21 @@ namespace com.solmeren.trustpay.client.ebus
                 //交易端点与交易类型
                 try
                 {
-                    QRPayCode _request = this;
 
                     string sOrderJSON = "\"Order\":";
-                    sOrderJSON += JSON.WriteDictionary(_request.dicOrder);
+                    sOrderJSON += JSON.WriteDictionary(dicOrder);
                     sOrderJSON += ",\"OrderItems\":";
-                    sOrderJSON += JSON.WriteDictionarys(_request.dic);
+                    sOrderJSON += JSON.WriteDictionarys(dic);
 
                     //分账信息
-                    if (_request.dicSplitAccInfo.Count != 0)
+                    if (dicSplitAccInfo.Count != 0)
                     {
                         sOrderJSON += ",\"SplitAccInfoItems\":";
-                        sOrderJSON += JSON.WriteDictionarys(_request.dicSplitAccInfo);
+                        sOrderJSON += JSON.WriteDictionarys(dicSplitAccInfo);
                     }
                     sOrderJSON += "}}";
 
-                    string sRequestJSON = JSON.WriteDictionary(_request.dicRequest);
+                    string sRequestJSON = JSON.WriteDictionary(dicRequest);
                     sRequestJSON += ",";
                     sRequestJSON += sOrderJSON;
 

@@ -54,9 +54,8 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    QrySubMerSettleAmountRequest self = this;
                     // queryRequest becomes the message body.
-                    String sbJSON = JSON.WriteDictionary(self.queryRequest);
+                    String sbJSON = JSON.WriteDictionary(queryRequest);
                     // The closing brace is appended to finish the message.
                     sbJSON = sbJSON + "}";
                     return sbJSON;

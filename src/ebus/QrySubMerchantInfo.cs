@@ -32,9 +32,8 @@ namespace com.solmeren.trustpay.client.ebus
                 //交易端点与交易类型
                 try
                 {
-                    QrySubMerchantInfo _request = this;
 
-                    string sRequestJSON = JSON.WriteDictionary(_request.dicRequest);
+                    string sRequestJSON = JSON.WriteDictionary(dicRequest);
                     // This brace closes the object that WriteDictionary leaves open; without it
                     // the JSON is unterminated.
                     sRequestJSON += "}";

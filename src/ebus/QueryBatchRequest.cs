@@ -41,9 +41,8 @@ namespace com.solmeren.trustpay.client.ebus {
 				try {
 					// Any exception while building the message is rethrown as TrxException 1304,
 					// keeping the original message text.
-					QueryBatchRequest trx = this;
 					//添加查询关键字
-					String requestmsg = JSON.WriteDictionary(trx.queryBatchRequest);
+					String requestmsg = JSON.WriteDictionary(queryBatchRequest);
 					//增加"}"
 					requestmsg = requestmsg + "}";
 					

@@ -38,9 +38,8 @@ namespace com.solmeren.trustpay.client.ebus {
 				try {
 					// The message is the query dictionary followed by one closing brace. Failures
 					// become TrxException 1304.
-					QueryOrderRequest trx = this;
 					//添加查询关键字
-					String requestmsg = JSON.WriteDictionary(trx.queryRequest);
+					String requestmsg = JSON.WriteDictionary(queryRequest);
 
 					//增加"}"
 					requestmsg = requestmsg + "}";

@@ -32,9 +32,8 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-					QueryPlatformConfirm ts = this;
 					// The closing brace is appended here.
-					var objstr = JSON.WriteDictionary(ts.dicRequest);
+					var objstr = JSON.WriteDictionary(dicRequest);
 					objstr += "}";
 					return objstr;
                 }

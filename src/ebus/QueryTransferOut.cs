@@ -40,9 +40,8 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    QueryTransferOut self = this;
                     // Both entries are serialized.
-                    String sbJSON = JSON.WriteDictionary(self.dicRequest);
+                    String sbJSON = JSON.WriteDictionary(dicRequest);
                     // The closing brace is appended to finish the message.
                     sbJSON = sbJSON + "}";
                     return sbJSON;

@@ -58,10 +58,9 @@ namespace com.solmeren.trustpay.client.ebus
 			{
 				try
 				{
-					QueryTrnxRecords	req = this;
 				    String resultJson;
 
-				    resultJson = JSON.WriteDictionary(req.queryRequest);
+				    resultJson = JSON.WriteDictionary(queryRequest);
 				    resultJson += "}";
 
 					return resultJson;

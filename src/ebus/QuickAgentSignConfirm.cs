@@ -37,10 +37,9 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    QuickAgentSignConfirm req = this;
                     String resultJson;
 
-                    resultJson = JSON.WriteDictionary(req.dicRequest);
+                    resultJson = JSON.WriteDictionary(dicRequest);
                     resultJson += "}";
 
                     return resultJson;

@@ -98,10 +98,9 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    QuickAgentSignContractRequest req = this;
                     String resultJson;
 
-                    resultJson = JSON.WriteDictionary(req.dicRequest);
+                    resultJson = JSON.WriteDictionary(dicRequest);
                     // A single "}" closes the object that WriteDictionary leaves open. This flat
                     // shape has no nested Order.
                     resultJson += "}";

@@ -36,10 +36,9 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    QuickAgentSignResendReq req = this;
                     String resultJson;
 
-                    resultJson = JSON.WriteDictionary(req.dicRequest);
+                    resultJson = JSON.WriteDictionary(dicRequest);
                     // Closes the single open object, the same as the other flat requests.
                     resultJson += "}";
 

@@ -61,10 +61,9 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    QuickIdentityVerifyRequest req = this;
                     String resultJson;
 
-                    resultJson = JSON.WriteDictionary(req.dicRequest);
+                    resultJson = JSON.WriteDictionary(dicRequest);
                     resultJson += "}";
 
                     return resultJson;

@@ -63,17 +63,16 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    QuickPaymentReSend req = this;
 
                     String sOrder = "\"Order\":";
-                    sOrder += JSON.WriteDictionary(req.dicOrder);
+                    sOrder += JSON.WriteDictionary(dicOrder);
                     // "}}" closes both the Order object and the outer object that the request
                     // dictionary's output leaves open.
                     sOrder += "}}";
 
                     String resultJson;
 
-                    resultJson = JSON.WriteDictionary(req.dicRequest);
+                    resultJson = JSON.WriteDictionary(dicRequest);
                     resultJson += ",";
                     resultJson += sOrder;
 

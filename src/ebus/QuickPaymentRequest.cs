@@ -158,21 +158,20 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    QuickPaymentRequest req = this;
 
                     String sOrder = "\"Order\":";
-                    sOrder += JSON.WriteDictionary(req.dicOrder);
+                    sOrder += JSON.WriteDictionary(dicOrder);
 
                     String sOrderItems = ",\"OrderItems\":";
-                    sOrderItems += JSON.WriteDictionarys(req.dic);
+                    sOrderItems += JSON.WriteDictionarys(dic);
 
                     String sSplitAccInfoItems = "";
                     // The SplitAccInfoItems field is left out entirely when there are no split
                     // entries, instead of being sent empty.
-                    if (req.dicSplitAccInfo.Count != 0)
+                    if (dicSplitAccInfo.Count != 0)
                     {
                         sSplitAccInfoItems = ",\"SplitAccInfoItems\":";
-                        sSplitAccInfoItems += JSON.WriteDictionarys(req.dicSplitAccInfo);
+                        sSplitAccInfoItems += JSON.WriteDictionarys(dicSplitAccInfo);
                     }
                     String sEnd = "}}";
 
@@ -181,7 +180,7 @@ namespace com.solmeren.trustpay.client.ebus
                    
                     String resultJson;
 
-                    resultJson = JSON.WriteDictionary(req.dicRequest);
+                    resultJson = JSON.WriteDictionary(dicRequest);
                     resultJson += ",";
 
                     resultJson += sOrder;

@@ -63,17 +63,16 @@ namespace com.solmeren.trustpay.client.ebus {
 				try {
 					// Layout: request fields, a comma, "Order": with the order dictionary, then
 					// "}}" to close both the order object and the message.
-					QuickPaymentSend trx = this;
 					//添加订单信息
 					String ordermsg="\"Order\":";
-					ordermsg += JSON.WriteDictionary(trx.dicOrder);
+					ordermsg += JSON.WriteDictionary(dicOrder);
 
 					//增加"}"
 					ordermsg = ordermsg==null?"":ordermsg;
 					ordermsg = ordermsg + "}}";
 
 					//添加订单明细
-					String requestmsg = JSON.WriteDictionary(trx.dicRequest);
+					String requestmsg = JSON.WriteDictionary(dicRequest);
 					//增加分隔符","
 					requestmsg = requestmsg + ",";
 					//附加ordermsg

@@ -79,30 +79,29 @@ namespace com.solmeren.trustpay.client.ebus {
 					// Each non-empty split list is added with a leading comma, under
 					// "SplitMerInfo" or "TemplateSplitAccInfo", in that order. One closing brace
 					// ends the message.
-					RefundRequest trx = this;
 					//添加订单明细
-					String requestmsg = JSON.WriteDictionary(trx.dicRequest);
+					String requestmsg = JSON.WriteDictionary(dicRequest);
 					
 					// Reset for each section, so the template section never carries the merchant
 					// split text.
 					String splitmsg = "";
 					
-					if(trx.dicSplitAccInfo.Count != 0){
+					if(dicSplitAccInfo.Count != 0){
 
 						//增加分隔符","
 						splitmsg = "\"SplitMerInfo\":";
 						//分账信息
-						splitmsg += JSON.WriteDictionarys(trx.dicSplitAccInfo);
+						splitmsg += JSON.WriteDictionarys(dicSplitAccInfo);
 						requestmsg += ",";
 						requestmsg += splitmsg;
 					}
 
-					if(trx.dicSplitAccTemplateInfo.Count != 0){
+					if(dicSplitAccTemplateInfo.Count != 0){
 
 						//增加分隔符","
 						splitmsg = "\"TemplateSplitAccInfo\":";
 						//分账模板信息
-						splitmsg += JSON.WriteDictionarys(trx.dicSplitAccTemplateInfo);
+						splitmsg += JSON.WriteDictionarys(dicSplitAccTemplateInfo);
 						requestmsg += ",";
 						requestmsg += splitmsg;
 					}

@@ -51,9 +51,8 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    GetReceiptRequest self = this;
                     // Both keys and TrxType are serialized.
-                    String sbJSON = JSON.WriteDictionary(self.receiptRequest);
+                    String sbJSON = JSON.WriteDictionary(receiptRequest);
                     // The closing brace is appended to finish the message.
                     sbJSON = sbJSON + "}";
                     return sbJSON;
@@ -198,9 +197,8 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    IdentityVerifyRequest self = this;
                     // Every key, including the notify URL and the order time, is serialized.
-                    String sbJSON = JSON.WriteDictionary(self.dicRequest);
+                    String sbJSON = JSON.WriteDictionary(dicRequest);
                     // The closing brace is appended to finish the message.
                     sbJSON = sbJSON + "}";
                     return sbJSON;
@@ -287,9 +285,8 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    InnerPaymentRequest self = this;
                     // dicRequest becomes the message body.
-                    String sbJSON = JSON.WriteDictionary(self.dicRequest);
+                    String sbJSON = JSON.WriteDictionary(dicRequest);
                     // The closing brace is appended to finish the message.
                     sbJSON = sbJSON + "}";
                     return sbJSON;
@@ -420,9 +417,8 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    OutPaymentRequest self = this;
                     // The whole dictionary is serialized.
-                    String sbJSON = JSON.WriteDictionary(self.dicRequest);
+                    String sbJSON = JSON.WriteDictionary(dicRequest);
                     // The closing brace is appended to finish the message.
                     sbJSON = sbJSON + "}";
                     return sbJSON;
@@ -487,9 +483,8 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    PayCancelRequest self = this;
                     // The whole dictionary is serialized.
-                    String sbJSON = JSON.WriteDictionary(self.dicRequest); 
+                    String sbJSON = JSON.WriteDictionary(dicRequest); 
                     // The closing brace is appended to finish the message.
                     sbJSON = sbJSON + "}";
                     return sbJSON;
@@ -607,9 +602,8 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    QueryAgentSignRequest self = this;
                     // Both entries are serialized.
-                    String sbJSON = JSON.WriteDictionary(self.dicRequest);
+                    String sbJSON = JSON.WriteDictionary(dicRequest);
                     // The closing brace is appended to finish the message.
                     sbJSON = sbJSON + "}";
                     return sbJSON;

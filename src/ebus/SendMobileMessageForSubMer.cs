@@ -32,8 +32,7 @@ namespace com.solmeren.trustpay.client.ebus
 			{
 				try
 				{
-					SendMobileMessageForSubMer ts = this;
-					var objstr = JSON.WriteDictionary(ts.dicRequest);
+					var objstr = JSON.WriteDictionary(dicRequest);
 					objstr += "}";
 					return objstr;
 				}

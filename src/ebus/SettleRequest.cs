@@ -36,9 +36,8 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-					SettleRequestAliWXDZH ts = this;
 					// The closing brace is appended here to finish the JSON object.
-					var objstr = JSON.WriteDictionary(ts.dicRequest);
+					var objstr = JSON.WriteDictionary(dicRequest);
 					objstr += "}";
 					return objstr;
                 }
@@ -83,8 +82,7 @@ namespace com.solmeren.trustpay.client.ebus
 			{
 				try
 				{
-					SettleRequestPlatForm ts = this;
-					var objstr = JSON.WriteDictionary(ts.dicRequest);
+					var objstr = JSON.WriteDictionary(dicRequest);
 					objstr += "}";
 					return objstr;
 				}

@@ -46,9 +46,8 @@ namespace com.solmeren.trustpay.client.ebus
                 //交易端点与交易类型
                 try
                 {
-                    SubMerAccDetailQryNewRequest _request = this;
 
-                    string sRequestJSON = JSON.WriteDictionary(_request.dicRequest);
+                    string sRequestJSON = JSON.WriteDictionary(dicRequest);
                     // The closing brace completes the object that WriteDictionary left open.
                     sRequestJSON += "}";
 

@@ -122,14 +122,13 @@ Console.WriteLine(FilePath);
 			{
 				try
 				{
-					SubMerchantSubFile ts = this;
-					if (ts.subMerNo != null)
-						ts.dicRequest["SubMerNo"] = ts.subMerNo;
-					if (ts.deviceId != null)
-						ts.dicRequest["DeviceId"] = ts.deviceId;
+					if (subMerNo != null)
+						dicRequest["SubMerNo"] = subMerNo;
+					if (deviceId != null)
+						dicRequest["DeviceId"] = deviceId;
 					// Only dicRequest is serialised. The item, split and scene collections are not
 					// included.
-					var objstr = JSON.WriteDictionary(ts.dicRequest);
+					var objstr = JSON.WriteDictionary(dicRequest);
 					objstr += "}";
 					return objstr;
 				}

@@ -83,8 +83,7 @@ Console.WriteLine(FilePath);
 			{
 				try
 				{
-					SubMerchantSubPic ts = this;
-					var objstr = JSON.WriteDictionary(ts.dicRequest);
+					var objstr = JSON.WriteDictionary(dicRequest);
 					objstr += "}";
 					return objstr;
 				}

@@ -54,10 +54,9 @@ namespace com.solmeren.trustpay.client.ebus
 			{
 				try
 				{
-					PayForAnotherApply request = this;
 
 					//交易的JSON请求串
-					string strReq = JSON.WriteDictionary(request.payForAnotherApply);
+					string strReq = JSON.WriteDictionary(payForAnotherApply);
 					strReq += "}";
 					return strReq;
 				}
@@ -298,15 +297,14 @@ namespace com.solmeren.trustpay.client.ebus
 				{
 					try
 					{
-						ScanPayOrderReq request = this;
 
 						//交易的JSON请求串
 						string strReq = "\"Order\":";
 						// OrderItems and SplitAccInfoItems go inside the Order object. The "}}"
 						// below closes Order first and then the outer request.
-						strReq += JSON.WriteDictionary(request.dicOrder);
+						strReq += JSON.WriteDictionary(dicOrder);
                         strReq += ",\"OrderItems\":";
-						strReq += JSON.WriteDictionarys(request.dic);
+						strReq += JSON.WriteDictionarys(dic);
 
 				        //分账明细的接收
                         if (dicSplitAccInfo.Count != 0)
@@ -314,13 +312,13 @@ namespace com.solmeren.trustpay.client.ebus
                             // The SplitAccInfoItems member is left out entirely when there are no
                             // split details, rather than sent as an empty array.
                             strReq += ",\"SplitAccInfoItems\":";
-                            strReq += JSON.WriteDictionarys(request.dicSplitAccInfo);
+                            strReq += JSON.WriteDictionarys(dicSplitAccInfo);
                         }
 						
 						strReq += "}}";
 						
 						//拼接交易请求
-						string strRequest = JSON.WriteDictionary(request.dicRequest);
+						string strRequest = JSON.WriteDictionary(dicRequest);
 					    // dicRequest is written first and left open, so the comma joins the Order
 					    // member onto the same object.
 					    strRequest += ",";
@@ -809,10 +807,9 @@ namespace com.solmeren.trustpay.client.ebus
 			{
 				try
 				{
-					SettleQuery request = this;
 
 					//交易的JSON请求串
-					string strRequest = JSON.WriteDictionary(request.dicRequest);
+					string strRequest = JSON.WriteDictionary(dicRequest);
 					strRequest += "}";
 					
 					return strRequest;

@@ -52,10 +52,9 @@ namespace com.solmeren.trustpay.client.ebus
 			{
 				try
 				{
-					TransferRequestSMS ts = this;
 					// A single brace closes the object left open by the writer; no nested blocks
 					// are added.
-					var objstr = JSON.WriteDictionary(ts.dicRequest);
+					var objstr = JSON.WriteDictionary(dicRequest);
 					objstr += "}";
 					return objstr;
 				}

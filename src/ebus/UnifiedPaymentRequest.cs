@@ -180,33 +180,32 @@ namespace com.solmeren.trustpay.client.ebus
 			{
 				try
 				{
-					UnifiedPaymentRequest ts = this;
 					// Builds
 					// "Order":{...,"OrderItems":...[,"SplitAccInfoItems":...][,"H5SceneInfo":{...}]}}.
 					// The trailing "}}" closes the Order object and then the root object that
 					// dicRequest opens.
 					var OrderInfoGrammer = "\"Order\":";
-					OrderInfoGrammer += JSON.WriteDictionary(ts.dicOrder);
+					OrderInfoGrammer += JSON.WriteDictionary(dicOrder);
 					OrderInfoGrammer += ",\"OrderItems\":";
-					OrderInfoGrammer += JSON.WriteDictionarys(ts.dic);
+					OrderInfoGrammer += JSON.WriteDictionarys(dic);
 					// Empty split and scene collections are left out of the message entirely
 					// rather than written as empty values.
-					if (ts.dicSplitAccInfo.Count != 0) 
+					if (dicSplitAccInfo.Count != 0) 
 					{
 					OrderInfoGrammer += ",\"SplitAccInfoItems\":";
-					OrderInfoGrammer += JSON.WriteDictionarys(ts.dicSplitAccInfo); 
+					OrderInfoGrammer += JSON.WriteDictionarys(dicSplitAccInfo); 
 					}
-					if (ts.dicH5SceneInfo.Count != 0) 
+					if (dicH5SceneInfo.Count != 0) 
 					{
 					OrderInfoGrammer += ",\"H5SceneInfo\":";
-					OrderInfoGrammer += JSON.WriteDictionary(ts.dicH5SceneInfo);
+					OrderInfoGrammer += JSON.WriteDictionary(dicH5SceneInfo);
 					OrderInfoGrammer += "}";
 					}
 					OrderInfoGrammer += "}}";
 					
 					// The top-level fields come first, and the order block is joined to them with
 					// a comma.
-					var objstr = JSON.WriteDictionary(ts.dicRequest);
+					var objstr = JSON.WriteDictionary(dicRequest);
 					objstr += ",";
 					objstr += OrderInfoGrammer;
 					return objstr;

@@ -31,8 +31,7 @@ namespace com.solmeren.trustpay.client.ebus
 			{
 				try
 				{
-					UpdateSubMerchantStatus ts = this;
-					var objstr = JSON.WriteDictionary(ts.dicRequest);
+					var objstr = JSON.WriteDictionary(dicRequest);
 					objstr += "}";
 					return objstr;
 				}

@@ -34,8 +34,7 @@ namespace com.solmeren.trustpay.client.ebus
 			{
 				try
 				{
-					VerifyMessageCodeAndRandomAmount ts = this;
-					var objstr = JSON.WriteDictionary(ts.dicRequest);
+					var objstr = JSON.WriteDictionary(dicRequest);
 					objstr += "}";
 					return objstr;
 				}
