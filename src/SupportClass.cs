@@ -12,13 +12,5 @@ namespace com.solmeren.trustpay.client
 		{
 			return Encoding.UTF8.GetBytes(aString);
 		}
-
-		//将字节数组转换为sbyte数组
-		public static sbyte[] ToSByteArray(byte[] aBytes)
-		{
-			sbyte[] tSBytes = new sbyte[aBytes.Length];
-			Buffer.BlockCopy(aBytes, 0, tSBytes, 0, aBytes.Length);
-			return tSBytes;
-		}
 	}
 }

@@ -90,7 +90,7 @@ namespace com.solmeren.trustpay.client.ebus
             else if (dicRequest["ResultNotifyURL"].ToString().Length == 0)
                 return "支付结果回传网址不合法！";
             //支付结果回传网址长度验证
-            else if (SupportClass.ToSByteArray(SupportClass.ToByteArray(dicRequest["ResultNotifyURL"].ToString())).Length > 200)
+            else if (SupportClass.ToByteArray(dicRequest["ResultNotifyURL"].ToString()).Length > 200)
                 return "支付结果回传网址不合法！";
 
                 //附言长度验证

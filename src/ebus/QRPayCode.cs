@@ -105,7 +105,7 @@ namespace com.solmeren.trustpay.client.ebus
 
             // The 200 limit applies to the encoded byte length, not the character count, so
             // multibyte characters use up the limit faster.
-            if (SupportClass.ToSByteArray(SupportClass.ToByteArray(dicRequest["ResultNotifyURL"].ToString())).Length > 200)
+            if (SupportClass.ToByteArray(dicRequest["ResultNotifyURL"].ToString()).Length > 200)
                 return "支付结果回传网址不合法！";
 
             if (dicRequest["MerchantRemarks"].ToString().Length > 100)

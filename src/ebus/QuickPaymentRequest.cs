@@ -115,7 +115,7 @@ namespace com.solmeren.trustpay.client.ebus
                 return "交易编号不合法";
 
 
-            else if (((Byte[])((Array)SupportClass.ToSByteArray(SupportClass.ToByteArray(dicOrder["OrderDesc"].ToString())))).GetUpperBound(0) + 1 > 100)
+            else if (SupportClass.ToByteArray(dicOrder["OrderDesc"].ToString()).Length > 100)
                 return "订单说明超长";
             else if (!DataVerifier.isValidDate(dicOrder["OrderDate"].ToString()))
                 return "订单日期不合法";

@@ -187,7 +187,7 @@ namespace com.solmeren.trustpay.client.ebus
 				}
 				// The limit counts the encoded bytes, not the characters. A URL of 150 characters
 				// that encodes to 201 bytes is rejected.
-				if(SupportClass.ToSByteArray(SupportClass.ToByteArray(dicRequest["ResultNotifyURL"].ToString())).Length > 200)
+				if(SupportClass.ToByteArray(dicRequest["ResultNotifyURL"].ToString()).Length > 200)
 				{
 					return "支付结果回传网址不合法！";
 				}

@@ -79,7 +79,7 @@ namespace com.solmeren.trustpay.client.ebus
 				return "支付结果回传网址不合法！";
 			else if (dicRequest["ResultNotifyURL"].ToString().Length == 0)
 				return "支付结果回传网址不合法！";
-			else if (SupportClass.ToSByteArray(SupportClass.ToByteArray(dicRequest["ResultNotifyURL"].ToString())).Length > 200)
+			else if (SupportClass.ToByteArray(dicRequest["ResultNotifyURL"].ToString()).Length > 200)
 				return "支付结果回传网址不合法！";
 			else if (dicRequest["MerchantRemarks"].ToString().Length > 100)
 			{
