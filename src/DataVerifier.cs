@@ -60,7 +60,7 @@ namespace com.solmeren.trustpay.client
 			bool lResult = false;
 
 			//校验长度
-			if(aString.Length != 8)return false;
+			if(aString.Length != ILength.TIMEHHMMSS_LEN)return false;
 			//校验时间格式
 			if( aString[2]!=':' || aString[5]!=':')return false;
 			//校验数据范围
@@ -87,7 +87,7 @@ namespace com.solmeren.trustpay.client
 		public static bool isValidURL(string aString)
 		{
 			//校验长度
-			if(aString.Length<0 || aString.Length>200)return false;
+			if(aString.Length<0 || aString.Length>ILength.RESULT_NOTIFY_URL_LEN)return false;
 			//校验协议
 			if(aString.IndexOf("http://")!=0 && aString.IndexOf("https://")!=0 )return false;
 			else return true;
@@ -333,7 +333,7 @@ namespace com.solmeren.trustpay.client
 			bool lResult = false;
 
 			//校验长度
-			if(aString.Length != 10)return false;
+			if(aString.Length != ILength.DATEYYYYMMDD_LEN)return false;
 			//校验日期格式
 			if( aString[4]!='-' || aString[7]!='-')return false;
 

@@ -366,7 +366,7 @@ namespace com.solmeren.trustpay.client
 					//读取商户号
 					//商户得到的商户号
 					string tMerchantIDs = getParameterByName("MerchantID");
-					if (tMerchantIDs.Length < 15)
+					if (tMerchantIDs.Length < ILength.MERCHANTID_LEN)
 					{
 						throw new TrxException("1001", "商户端配置文件中参数设置错误" +
 												" - 商户代码[MerchantID]配置错误！");
@@ -380,7 +380,7 @@ namespace com.solmeren.trustpay.client
 					iMerchantIDs.Clear();
 					for (int i = 0; i < iMerchantNum; i++)
 					{
-						if (tTempArray[i].Trim().Length < 15)
+						if (tTempArray[i].Trim().Length < ILength.MERCHANTID_LEN)
 						{
 							throw new TrxException("1001", "商户端配置文件中参数设置错误" +
 							  " - 商户代码[MerchantID]配置错误！");

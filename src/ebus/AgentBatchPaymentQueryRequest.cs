@@ -25,7 +25,7 @@ namespace com.solmeren.trustpay.client.ebus
         protected internal override void checkRequest()
         {
             // BatchNo must be valid under the 60-length rule, and BatchDate must be a valid date.
-            if (!DataVerifier.isValidString(agentBatchQueryRequest["BatchNo"].ToString(), 60))
+            if (!DataVerifier.isValidString(agentBatchQueryRequest["BatchNo"].ToString(), ILength.BATCHNO_LEN))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批次号长度超过限制或为空");
             if (!DataVerifier.isValidDate(agentBatchQueryRequest["BatchDate"].ToString()))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批次日期格式不正确");

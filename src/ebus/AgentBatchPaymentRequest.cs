@@ -36,9 +36,9 @@ namespace com.solmeren.trustpay.client.ebus
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批内明细合计笔数(" + dic.Count + ")与批次的总笔数(" + agentBatch["AgentCount"] + ")不符");
             }
             //批次总笔数检查(不能超过10000笔)
-            if (dic.Count > 10000)
+            if (dic.Count > ILength.MAXSUMCOUNT)
             {
-                throw new TrxException("1101", "商户提交的交易资料不合法", "批次的总笔数(" + dic.Count + ")超过最大限制(" + 10000 + ")");
+                throw new TrxException("1101", "商户提交的交易资料不合法", "批次的总笔数(" + dic.Count + ")超过最大限制(" + ILength.MAXSUMCOUNT + ")");
             }
             decimal SumAmount = 0;
             try
@@ -54,7 +54,7 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批内明细合计金额(" + agentBatch["AgentAmount"] + ")与批次的总金额(" + iSumAmount + ")不符");
             }
-            if (!DataVerifier.isValidString(agentBatch["BatchNo"].ToString(), 60))
+            if (!DataVerifier.isValidString(agentBatch["BatchNo"].ToString(), ILength.BATCHNO_LEN))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批次号长度超过限制或为空");
             if (!DataVerifier.isValidDate(agentBatch["BatchDate"].ToString()))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批次日期格式不正确");
@@ -63,7 +63,7 @@ namespace com.solmeren.trustpay.client.ebus
 
             if (!DataVerifier.isValidAmount(agentBatch["AgentAmount"].ToString(), 2))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批量授权扣款总金额不正确");
-            if ((!DataVerifier.isValid(agentBatch["AgentCount"].ToString())) || tAgentCount > 10000)
+            if ((!DataVerifier.isValid(agentBatch["AgentCount"].ToString())) || tAgentCount > ILength.MAXSUMCOUNT)
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批量授权扣款总笔数不合法");
             if (!dicRequest["CurrencyCode"].ToString().Equals("156"))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "币种不合法");
@@ -75,7 +75,7 @@ namespace com.solmeren.trustpay.client.ebus
                 if (!DataVerifier.isValid(dic[count]["SeqNo"].ToString()))
                     throw new TrxException("1100", "商户提交的交易资料不合法", "序列号不合法");
 
-                if (!DataVerifier.isValidString(dic[count]["OrderNo"].ToString(), 60))
+                if (!DataVerifier.isValidString(dic[count]["OrderNo"].ToString(), ILength.ORDERID_LEN))
                     throw new TrxException("1100", "商户提交的交易资料不合法", "交易编号不合法");
                 if ((dic[count]["AgentSignNo"].ToString()).Equals(""))
                     throw new TrxException("1100", "商户提交的交易资料不合法", "授权支付签约号不合法");
@@ -98,7 +98,7 @@ namespace com.solmeren.trustpay.client.ebus
                     }
                 }
 
-                if (!DataVerifier.isValidString(dic[count]["ProductName"].ToString(), 100))
+                if (!DataVerifier.isValidString(dic[count]["ProductName"].ToString(), ILength.PRODUCT_NAME_LEN))
                     throw new TrxException("1100", "商户提交的交易资料不合法", "商品名称不合法");
                 if (((dic[count])["IsBreakAccount"] != "1") && ((dic[count])["IsBreakAccount"] != "0"))
                     throw new TrxException("1101", "商户提交的交易资料不合法", "交易是否分账设置异常，必须为：0或1");

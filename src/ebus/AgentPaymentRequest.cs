@@ -59,7 +59,7 @@ namespace com.solmeren.trustpay.client.ebus
                 throw new TrxException("1101", "商户提交的交易资料不合法", "订单日期格式不正确");
             if (!DataVerifier.isValidTime(dicRequest["OrderTime"].ToString()))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "订单时间格式不正确");
-            if (!DataVerifier.isValidString(dicRequest["OrderNo"].ToString(), 60))
+            if (!DataVerifier.isValidString(dicRequest["OrderNo"].ToString(), ILength.ORDERID_LEN))
                 throw new TrxException("1100", "商户提交的交易资料不合法", "交易编号不合法");
 
             if (!DataVerifier.isValidString(dicRequest["AgentSignNo"].ToString()))
@@ -128,7 +128,7 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 // Every item needs a ProductName key. An item without it throws
                 // KeyNotFoundException instead of returning a message.
-                if (!DataVerifier.isValidString(dic[k]["ProductName"], 100))
+                if (!DataVerifier.isValidString(dic[k]["ProductName"], ILength.PRODUCT_NAME_LEN))
                     return "产品名称不合法";
             }
 

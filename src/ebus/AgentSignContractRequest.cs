@@ -36,7 +36,7 @@ namespace com.solmeren.trustpay.client.ebus
         {
             // This OrderNo check appears again below with a different message, so this first check
             // decides the reported error.
-            if (!DataVerifier.isValidString(agentSignRequest["OrderNo"].ToString(), 60))
+            if (!DataVerifier.isValidString(agentSignRequest["OrderNo"].ToString(), ILength.ORDERID_LEN))
                 throw new TrxException("1100", "商户提交的交易资料不合法", "交易编号不合法");
 
             Boolean blnValidResult = false;
@@ -55,7 +55,7 @@ namespace com.solmeren.trustpay.client.ebus
             if (!blnValidResult)
                 throw new TrxException("1101", "商户提交的交易资料不合法", "结果回传网址不合法");
 
-            if (!DataVerifier.isValidString(agentSignRequest["OrderNo"].ToString(), 60))
+            if (!DataVerifier.isValidString(agentSignRequest["OrderNo"].ToString(), ILength.ORDERID_LEN))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "交易编号长度超过限制或为空");
             if (!DataVerifier.isValidDate(agentSignRequest["OrderDate"].ToString()))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "订单日期格式不正确");

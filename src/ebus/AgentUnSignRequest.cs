@@ -26,7 +26,7 @@ namespace com.solmeren.trustpay.client.ebus
 		/// <summary> 交易请求包检查 </summary>
 		protected internal override void  checkRequest()
 		{
-			if (!(DataVerifier.isValidString(dicRequest["OrderNo"].ToString(), 60)))
+			if (!(DataVerifier.isValidString(dicRequest["OrderNo"].ToString(), ILength.ORDERID_LEN)))
 				throw new TrxException("1100", "商户提交的交易资料不合法", "交易编号不合法");
 			if (!(DataVerifier.isValidDate(dicRequest["RequestDate"].ToString())))
 				throw new TrxException("1101", "商户提交的交易资料不合法", "订单日期格式不正确");

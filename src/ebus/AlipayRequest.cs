@@ -90,11 +90,11 @@ namespace com.solmeren.trustpay.client.ebus
             else if (dicRequest["ResultNotifyURL"].ToString().Length == 0)
                 return "支付结果回传网址不合法！";
             //支付结果回传网址长度验证
-            else if (SupportClass.ToByteArray(dicRequest["ResultNotifyURL"].ToString()).Length > 200)
+            else if (SupportClass.ToByteArray(dicRequest["ResultNotifyURL"].ToString()).Length > ILength.RESULT_NOTIFY_URL_LEN)
                 return "支付结果回传网址不合法！";
 
                 //附言长度验证
-            else if (dicRequest["MerchantRemarks"].ToString().Length > 100)
+            else if (dicRequest["MerchantRemarks"].ToString().Length > ILength.REMARKS_LEN)
             {
                 return "附言长度大于100";
             }
@@ -146,7 +146,7 @@ namespace com.solmeren.trustpay.client.ebus
                 // cannot be true.
                 if ((PayTypeID.Equals("ImmediatePay") || PayTypeID.Equals("PreAuthPay")) & (dicOrder["InstallmentMark"].ToString().Equals("1")))
                     return "交易类型为直接支付或预授权支付时，分期标识不允许输入为“1”";
-                else if (!DataVerifier.isValidString(dicOrder["OrderNo"].ToString(), 60))
+                else if (!DataVerifier.isValidString(dicOrder["OrderNo"].ToString(), ILength.ORDERID_LEN))
                     return "交易编号不合法";
                 else if (!DataVerifier.isValidDate(dicOrder["OrderDate"].ToString()))
                     return "订单日期不合法";
@@ -173,7 +173,7 @@ namespace com.solmeren.trustpay.client.ebus
 
                     // Each item needs a ProductName key, or the lookup throws
                     // KeyNotFoundException.
-                    if (!DataVerifier.isValidString(dic[k]["ProductName"].ToString(), 100))
+                    if (!DataVerifier.isValidString(dic[k]["ProductName"].ToString(), ILength.PRODUCT_NAME_LEN))
                         return "产品名称非法";
                 }
 

@@ -37,14 +37,14 @@ namespace com.solmeren.trustpay.client.ebus {
 				throw new TrxException("1100","商户提交的交易资料不完整","订单日期不合法！");
 			if(!DataVerifier.isValidTime(batchRefundRequest["BatchTime"].ToString()))
 				throw new TrxException("1100","商户提交的交易资料不完整","订单时间不合法！");
-			if(!DataVerifier.isValidString(batchRefundRequest["BatchNo"],60))
+			if(!DataVerifier.isValidString(batchRefundRequest["BatchNo"],ILength.BATCHNO_LEN))
 				throw new TrxException("1100","商户提交的交易资料不完整","批次号不合法！");
 			// The allowed TotalCount range is 1 to 10000. TotalCount is not compared with the
 			// number of rows in dic, and TotalAmount is not compared with their sum.
 			int tTotalCount;
 			if(!int.TryParse(batchRefundRequest["TotalCount"].ToString(), out tTotalCount) || !(tTotalCount>0))
 				throw new TrxException("1100","商户提交的交易资料不合法","退款交易总笔数不能小于1笔");
-			if(tTotalCount>10000)
+			if(tTotalCount>ILength.MAXSUMCOUNT)
 				throw new TrxException("1100","商户提交的交易资料不合法","退款交易总笔数不能大于10000笔");
 			if(!DataVerifier.isValidAmount(batchRefundRequest["TotalAmount"].ToString(),2))
 				throw new TrxException("1101","商户提交的交易资料不合法","退款交易总金额不合法！");
@@ -53,11 +53,11 @@ namespace com.solmeren.trustpay.client.ebus {
 			foreach(int i in dic.Keys) {
 				// SeqNo must parse as an int between 1 and 10000.
 				int tSeqNo;
-				if(!int.TryParse(dic[i]["SeqNo"].ToString(), out tSeqNo) || tSeqNo<1 || tSeqNo>10000)
+				if(!int.TryParse(dic[i]["SeqNo"].ToString(), out tSeqNo) || tSeqNo<1 || tSeqNo>ILength.MAXSUMCOUNT)
 					throw new TrxException("1101","商户提交的交易资料不合法","退款订单明细中序号不合法！");
-				if(!DataVerifier.isValidString(dic[i]["OrderNo"],60))
+				if(!DataVerifier.isValidString(dic[i]["OrderNo"],ILength.ORDERID_LEN))
 					throw new TrxException("1101","商户提交的交易资料不合法","退款订单明细中原交易编号不合法！");
-				if(!DataVerifier.isValidString(dic[i]["NewOrderNo"],60))
+				if(!DataVerifier.isValidString(dic[i]["NewOrderNo"],ILength.ORDERID_LEN))
 					throw new TrxException("1101","商户提交的交易资料不合法","退款订单明细中交易编号不合法！");
 				if(!dic[i]["CurrencyCode"].ToString().Equals("156"))
 					throw new TrxException("1101","商户提交的交易资料不合法","退款订单明细中交易币种不合法！");

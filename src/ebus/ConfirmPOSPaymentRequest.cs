@@ -32,7 +32,7 @@ namespace com.solmeren.trustpay.client.ebus
 		/// <summary> 交易请求包检查 </summary>
 		protected internal override void  checkRequest()
 		{
-			if (!(DataVerifier.isValidString(preAuthPaymentRequest["OrderNo"].ToString(), 60)))
+			if (!(DataVerifier.isValidString(preAuthPaymentRequest["OrderNo"].ToString(), ILength.ORDERID_LEN)))
 				throw new TrxException("1100", "商户提交的交易资料不合法", "交易编号不合法");
 			if (!(DataVerifier.isValidString(preAuthPaymentRequest["SequenceNo"].ToString(), 60)))
 				throw new TrxException("1100", "商户提交的交易资料不合法", "序列号不合法");

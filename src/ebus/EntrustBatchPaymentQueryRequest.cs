@@ -29,7 +29,7 @@ namespace com.solmeren.trustpay.client.ebus
 		protected internal override void checkRequest()
 		{ 
 			// BatchNo must be non-empty and at most 60, as the error message says.
-			if (!DataVerifier.isValidString(agentBatchQueryRequest["BatchNo"].ToString(),60))
+			if (!DataVerifier.isValidString(agentBatchQueryRequest["BatchNo"].ToString(),ILength.BATCHNO_LEN))
 				throw new TrxException("1101", "商户提交的交易资料不合法", "批次号长度超过限制或为空");
 			if (!DataVerifier.isValidDate(agentBatchQueryRequest["BatchDate"].ToString()))
 				throw new TrxException("1101", "商户提交的交易资料不合法", "批次日期格式不正确"); 

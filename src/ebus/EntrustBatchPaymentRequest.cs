@@ -58,9 +58,9 @@ namespace com.solmeren.trustpay.client.ebus
 			}
 			// With 10001 entries and TotalCount 10001, the count match passes, and this limit is
 			// what rejects the batch.
-			if (dic.Count > 10000)
+			if (dic.Count > ILength.MAXSUMCOUNT)
 			{
-			   throw new TrxException("1101", "商户提交的交易资料不合法", "批次的总笔数(" + dic.Count + ")超过最大限制(" + 10000 + ")");
+			   throw new TrxException("1101", "商户提交的交易资料不合法", "批次的总笔数(" + dic.Count + ")超过最大限制(" + ILength.MAXSUMCOUNT + ")");
 			}
 			   
             decimal TotalAmount = 0m;
@@ -78,7 +78,7 @@ namespace com.solmeren.trustpay.client.ebus
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批内明细合计金额(" + agentBatch["TotalAmount"] + ")与批次的总金额(" + iSumAmount + ")不符");
 			}
 
-            if (!DataVerifier.isValidString(agentBatch["BatchNo"].ToString(), 60))
+            if (!DataVerifier.isValidString(agentBatch["BatchNo"].ToString(), ILength.BATCHNO_LEN))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批次号长度超过限制或为空");
             if (!DataVerifier.isValidDate(agentBatch["BatchDate"].ToString()))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批次日期格式不正确"); 
@@ -86,7 +86,7 @@ namespace com.solmeren.trustpay.client.ebus
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批次时间格式不正确");
             if (!DataVerifier.isValidAmount(agentBatch["TotalAmount"].ToString(), 2))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批量授权扣款总金额不正确");
-            if (!DataVerifier.isValid(agentBatch["TotalCount"].ToString()) || tTotalCount > 10000)
+            if (!DataVerifier.isValid(agentBatch["TotalCount"].ToString()) || tTotalCount > ILength.MAXSUMCOUNT)
                 throw new TrxException("1101", "商户提交的交易资料不合法", "批量授权扣款总笔数不合法");
 
             if (!dicRequest["CurrencyCode"].ToString().Equals("156"))
@@ -98,7 +98,7 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 if (!DataVerifier.isValid(dic[i]["SeqNo"].ToString()))
                     throw new TrxException("1100", "商户提交的交易资料不合法", "序列号不合法");
-                if (!DataVerifier.isValidString(dic[i]["OrderNo"].ToString(),60))
+                if (!DataVerifier.isValidString(dic[i]["OrderNo"].ToString(),ILength.ORDERID_LEN))
                     throw new TrxException("1100", "商户提交的交易资料不合法", "交易编号不合法");
                 if (string.IsNullOrEmpty(dic[i]["EntrustSignNo"].ToString()) )
                     throw new TrxException("1100", "商户提交的交易资料不合法", "授权支付签约号不合法");

@@ -50,7 +50,7 @@ namespace com.solmeren.trustpay.client.ebus
                 throw new TrxException("1101", "商户提交的交易资料不合法", "订单日期格式不正确");
             if (!DataVerifier.isValidTime(dicRequest["OrderTime"].ToString()))
                 throw new TrxException("1101", "商户提交的交易资料不合法", "订单时间格式不正确");
-            if (!DataVerifier.isValidString(dicRequest["OrderNo"].ToString(), 60))
+            if (!DataVerifier.isValidString(dicRequest["OrderNo"].ToString(), ILength.ORDERID_LEN))
                 throw new TrxException("1100", "商户提交的交易资料不合法", "交易编号不合法");
 
             if (!DataVerifier.isValidString(dicRequest["EntrustSignNo"].ToString()))

@@ -100,9 +100,9 @@ namespace com.solmeren.trustpay.client.ebus {
 					return "支付结果回传网址不合法！";
 				else if(dicRequest["ResultNotifyURL"].ToString().Length==0)
 					return "支付结果回传网址不合法！";
-				else if(SupportClass.ToByteArray(dicRequest["ResultNotifyURL"].ToString()).Length>200)
+				else if(SupportClass.ToByteArray(dicRequest["ResultNotifyURL"].ToString()).Length>ILength.RESULT_NOTIFY_URL_LEN)
 					return "支付结果回传网址不合法！";
-				else if(dicRequest["MerchantRemarks"].ToString().Length>100){
+				else if(dicRequest["MerchantRemarks"].ToString().Length>ILength.REMARKS_LEN){
 					return "附言长度大于100";
 				}else if(dicRequest["IsBreakAccount"] != "1" && dicRequest["IsBreakAccount"] != "0"){
 					return "交易是否分账设置异常，必须为：0或1";
@@ -140,7 +140,7 @@ namespace com.solmeren.trustpay.client.ebus {
 					// ImmediatePay and PreAuthPay may not carry InstallmentMark "1".
 					if((PayTypeID.Equals("ImmediatePay")||PayTypeID.Equals("PreAuthPay")) & dicOrder["InstallmentMark"].ToString().Equals("1"))
 						return "交易类型为直接支付或预授权支付时，分期标识不允许输入为“1”";
-					else if(!DataVerifier.isValidString(dicOrder["OrderNo"].ToString(),60))
+					else if(!DataVerifier.isValidString(dicOrder["OrderNo"].ToString(),ILength.ORDERID_LEN))
 						return "交易编号不合法";
 					else if(!DataVerifier.isValidDate(dicOrder["OrderDate"].ToString()))
 						return "订单日期不合法";
@@ -161,7 +161,7 @@ namespace com.solmeren.trustpay.client.ebus {
 						// fields are passed through unchecked.
 						foreach(int i in dic.Keys) {
 							//判断商品明细中的产品名称是否符合商品名称标准
-							if(!DataVerifier.isValidString(dic[i]["ProductName"].ToString(),100))
+							if(!DataVerifier.isValidString(dic[i]["ProductName"].ToString(),ILength.PRODUCT_NAME_LEN))
 								return "产品名称非法";
 						}
 						// The message is built with dicSplitAccInfo, so a non-empty split list

@@ -39,9 +39,9 @@ namespace com.solmeren.trustpay.client.ebus
             // The comparison is case-sensitive: only "Cancel" or "Confirm" pass.
             if (!dicOrder["OperateType"].ToString().Equals("Cancel") && !dicOrder["OperateType"].ToString().Equals("Confirm"))
                 throw new TrxException("1100", "商户提交的交易资料不合法", "交易类型不合法");
-            if (!DataVerifier.isValidString(dicOrder["OrderNo"].ToString(), 60))
+            if (!DataVerifier.isValidString(dicOrder["OrderNo"].ToString(), ILength.ORDERID_LEN))
                 throw new TrxException("1100", "商户提交的交易资料不合法", "交易编号不合法");
-            if (!DataVerifier.isValidString(dicOrder["OriginalOrderNo"].ToString(), 60))
+            if (!DataVerifier.isValidString(dicOrder["OriginalOrderNo"].ToString(), ILength.ORDERID_LEN))
                 throw new TrxException("1100", "商户提交的交易资料不合法", "原交易编号不合法");
             if (!DataVerifier.isValidDate(dicOrder["OrderDate"].ToString()))
                 throw new TrxException("1100", "商户提交的交易资料不合法", "订单日期不合法");

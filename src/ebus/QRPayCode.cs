@@ -105,10 +105,10 @@ namespace com.solmeren.trustpay.client.ebus
 
             // The 200 limit applies to the encoded byte length, not the character count, so
             // multibyte characters use up the limit faster.
-            if (SupportClass.ToByteArray(dicRequest["ResultNotifyURL"].ToString()).Length > 200)
+            if (SupportClass.ToByteArray(dicRequest["ResultNotifyURL"].ToString()).Length > ILength.RESULT_NOTIFY_URL_LEN)
                 return "支付结果回传网址不合法！";
 
-            if (dicRequest["MerchantRemarks"].ToString().Length > 100)
+            if (dicRequest["MerchantRemarks"].ToString().Length > ILength.REMARKS_LEN)
             {
                 return "附言长度大于100";
             }
@@ -156,7 +156,7 @@ namespace com.solmeren.trustpay.client.ebus
             if ((sPayTypeID.Equals("ImmediatePay") || sPayTypeID.Equals("PreAuthPay")) & dicOrder["InstallmentMark"].ToString().Equals("1"))
                 return "交易类型为直接支付或预授权支付时，分期标识不允许输入为“1”";
 
-            if (!DataVerifier.isValidString(dicOrder["OrderNo"].ToString(), 60))
+            if (!DataVerifier.isValidString(dicOrder["OrderNo"].ToString(), ILength.ORDERID_LEN))
                 return "交易编号不合法";
 
             if (!DataVerifier.isValidDate(dicOrder["OrderDate"].ToString()))
@@ -183,7 +183,7 @@ namespace com.solmeren.trustpay.client.ebus
 
             foreach (int i in dic.Keys)
             {
-                if (!DataVerifier.isValidString(dic[i]["ProductName"].ToString(), 100))
+                if (!DataVerifier.isValidString(dic[i]["ProductName"].ToString(), ILength.PRODUCT_NAME_LEN))
                     return "产品名称非法";
             }
 

@@ -24,7 +24,7 @@ namespace com.solmeren.trustpay.client.ebus {
 		/// 验证方法
 		/// </summary>
 		protected internal override void checkRequest() {
-			if(!DataVerifier.isValidString(queryRequest["OrderNo"],60))//判断交易编号
+			if(!DataVerifier.isValidString(queryRequest["OrderNo"],ILength.ORDERID_LEN))//判断交易编号
 				throw new TrxException("1100","商户提交的交易资料不完整","设定交易编号不合法！");
 			// QueryDetail must be exactly the lowercase text "true" or "false". "True" or an empty
 			// string is rejected.

@@ -37,7 +37,7 @@ namespace com.solmeren.trustpay.client.ebus
 
         protected internal override void checkRequest()
         {
-            if (!DataVerifier.isValidString(dicRequest["OrderNo"].ToString(), 60))
+            if (!DataVerifier.isValidString(dicRequest["OrderNo"].ToString(), ILength.ORDERID_LEN))
                 throw new TrxException("1100", "商户提交的交易资料不合法", "交易编号不合法");
 
             if (!DataVerifier.isValidBankCardNo(dicRequest["CardNo"].ToString()))

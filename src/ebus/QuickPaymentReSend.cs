@@ -41,7 +41,7 @@ namespace com.solmeren.trustpay.client.ebus
 
         public virtual String isValid()
         {
-            if (!DataVerifier.isValidString(dicOrder["OrderNo"].ToString(), 60)) 
+            if (!DataVerifier.isValidString(dicOrder["OrderNo"].ToString(), ILength.ORDERID_LEN)) 
                 return "交易编号不合法";
             
             else if (!DataVerifier.isValidDate(dicOrder["OrderDate"].ToString())) 

@@ -111,11 +111,11 @@ namespace com.solmeren.trustpay.client.ebus
                 return "设定交易类型错误";
 
             
-            else if (!DataVerifier.isValidString(dicOrder["OrderNo"].ToString(), 60))
+            else if (!DataVerifier.isValidString(dicOrder["OrderNo"].ToString(), ILength.ORDERID_LEN))
                 return "交易编号不合法";
 
 
-            else if (SupportClass.ToByteArray(dicOrder["OrderDesc"].ToString()).Length > 100)
+            else if (SupportClass.ToByteArray(dicOrder["OrderDesc"].ToString()).Length > ILength.ORDER_DESC_LEN)
                 return "订单说明超长";
             else if (!DataVerifier.isValidDate(dicOrder["OrderDate"].ToString()))
                 return "订单日期不合法";
@@ -132,7 +132,7 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 foreach (Int32 key in dic.Keys)
                 {
-                    if (!DataVerifier.isValidString(dic[key]["ProductName"].ToString(), 100))
+                    if (!DataVerifier.isValidString(dic[key]["ProductName"].ToString(), ILength.PRODUCT_NAME_LEN))
                         return "产品名称非法";
                 }
                 // A non-split order ("0") must not carry split entries. A split order ("1") with

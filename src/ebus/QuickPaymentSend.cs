@@ -44,7 +44,7 @@ namespace com.solmeren.trustpay.client.ebus {
 				throw new TrxException("1100","商户提交的交易资料不完整","未设定订单信息！");
 			// Only OrderNo, CurrencyCode, OrderAmount, OrderDate and OrderTime are checked. Fee
 			// and the card fields in dicRequest are sent as given.
-			if(!DataVerifier.isValidString(dicOrder["OrderNo"].ToString(),60))
+			if(!DataVerifier.isValidString(dicOrder["OrderNo"].ToString(),ILength.ORDERID_LEN))
 				throw new TrxException("1100","商户提交的交易资料不完整","交易编号不合法！");
 			// 156 is the only currency code accepted.
 			if(!dicOrder["CurrencyCode"].ToString().Equals("156"))

@@ -39,9 +39,9 @@ namespace com.solmeren.trustpay.client.ebus {
 		/// 验证方法
 		/// </summary>
 		protected internal override void checkRequest() {
-			if(!DataVerifier.isValidString(dicRequest["OrderNo"].ToString(),60))
+			if(!DataVerifier.isValidString(dicRequest["OrderNo"].ToString(),ILength.ORDERID_LEN))
 				throw new TrxException("1100","商户提交的交易资料不完整","原交易编号不合法！");
-			if(!DataVerifier.isValidString(dicRequest["NewOrderNo"].ToString(),60))
+			if(!DataVerifier.isValidString(dicRequest["NewOrderNo"].ToString(),ILength.ORDERID_LEN))
 				throw new TrxException("1100","商户提交的交易资料不完整","交易编号不合法！");
 			if(!DataVerifier.isValidDate(dicRequest["OrderDate"].ToString()))
 				throw new TrxException("1100","商户提交的交易资料不完整","订单日期不合法！");

@@ -77,7 +77,7 @@ namespace com.solmeren.trustpay.client.ebus
 
             // The empty checks come first so an empty value gets the specific "not set" message
             // rather than the generic length failure below.
-            if (!DataVerifier.isValidString(merchantInfoRequest["CertificateNo"].ToString(), 30))
+            if (!DataVerifier.isValidString(merchantInfoRequest["CertificateNo"].ToString(), ILength.CERTIFICATENO_LEN))
                 throw new TrxException("1100", "商户提交的交易资料不完整", "证件号不合法！");
 
             if (!DataVerifier.isValidString(merchantInfoRequest["SubMerId"].ToString(), 20))

@@ -93,7 +93,7 @@ namespace com.solmeren.trustpay.client.ebus {
 			if(merchantInfoRequest["MobilePhone"].ToString().Equals(""))
 				throw new TrxException("1101","商户提交的交易资料不合法","手机号未设定！");
 			// CertificateNo is limited to 30. No other field has a length check here.
-			if(!DataVerifier.isValidString(merchantInfoRequest["CertificateNo"].ToString(),30))
+			if(!DataVerifier.isValidString(merchantInfoRequest["CertificateNo"].ToString(),ILength.CERTIFICATENO_LEN))
 				throw new TrxException("1100","商户提交的交易资料不完整","证件号不合法！");
 		}
 

@@ -67,7 +67,7 @@ namespace com.solmeren.trustpay.client.ebus {
 			if(merchantInfoRequest["Status"].ToString().Equals(""))
 				throw new TrxException("1101","商户提交的交易资料不合法","二级商户状态未设定！");
 			// CertificateNo is limited to 30 and SubMerId to 20 by isValidString.
-			if(!DataVerifier.isValidString(merchantInfoRequest["CertificateNo"].ToString(),30))
+			if(!DataVerifier.isValidString(merchantInfoRequest["CertificateNo"].ToString(),ILength.CERTIFICATENO_LEN))
 				throw new TrxException("1100","商户提交的交易资料不完整","证件号不合法！");
 			if(!DataVerifier.isValidString(merchantInfoRequest["SubMerId"].ToString(),20))
 				throw new TrxException("1100","商户提交的交易资料不完整","二级商户号不合法！");

@@ -38,7 +38,7 @@ namespace com.solmeren.trustpay.client.ebus
                 throw new TrxException("1100",
                     "商户提交的交易资料不完整",
                     "设定二级商户号不合法！");
-            if (!DataVerifier.isValidString(receiptRequest["OrderNo"], 60))
+            if (!DataVerifier.isValidString(receiptRequest["OrderNo"], ILength.ORDERID_LEN))
                 throw new TrxException("1100",
                     "商户提交的交易资料不完整",
                     "设定订单号不合法！");
@@ -590,7 +590,7 @@ namespace com.solmeren.trustpay.client.ebus
         protected internal override void checkRequest()
         {
             // The limit of 60 is passed to isValidString. A failure uses code 1100.
-            if (!DataVerifier.isValidString((dicRequest["OrderNo"]).ToString(), 60))
+            if (!DataVerifier.isValidString((dicRequest["OrderNo"]).ToString(), ILength.ORDERID_LEN))
                 throw new TrxException("1100",
                     "商户提交的交易资料不合法",
                     "交易编号不合法");

@@ -187,13 +187,13 @@ namespace com.solmeren.trustpay.client.ebus
 				}
 				// The limit counts the encoded bytes, not the characters. A URL of 150 characters
 				// that encodes to 201 bytes is rejected.
-				if(SupportClass.ToByteArray(dicRequest["ResultNotifyURL"].ToString()).Length > 200)
+				if(SupportClass.ToByteArray(dicRequest["ResultNotifyURL"].ToString()).Length > ILength.RESULT_NOTIFY_URL_LEN)
 				{
 					return "支付结果回传网址不合法！";
 				}
 
 				// This limit counts characters, unlike the byte count used for the URL.
-				if (dicRequest["MerchantRemarks"].ToString().Length > 100)
+				if (dicRequest["MerchantRemarks"].ToString().Length > ILength.REMARKS_LEN)
 				{
 				    return "附言长度大于100";
 				}
@@ -245,7 +245,7 @@ namespace com.solmeren.trustpay.client.ebus
 				if ((PayTypeID.Equals("ImmediatePay") || PayTypeID.Equals("PreAuthPay")) & dicOrder["InstallmentMark"].ToString().Equals("1"))
 					return "交易类型为直接支付或预授权支付时，分期标识不允许输入为“1”";
 				
-				if (!DataVerifier.isValidString(dicOrder["OrderNo"].ToString(), 60))
+				if (!DataVerifier.isValidString(dicOrder["OrderNo"].ToString(), ILength.ORDERID_LEN))
 					return "交易编号不合法";
 				
 				
@@ -277,7 +277,7 @@ namespace com.solmeren.trustpay.client.ebus
 				{
 					// Every item needs a ProductName key, or the indexer throws. At least one item
 					// is required by the check above.
-					if (!DataVerifier.isValidString(dic[key]["ProductName"].ToString(), 100))
+					if (!DataVerifier.isValidString(dic[key]["ProductName"].ToString(), ILength.PRODUCT_NAME_LEN))
 						return "产品名称非法";
 				}
 
