@@ -212,14 +212,14 @@ namespace com.solmeren.trustpay.client
 		/// </summary>
 		/// <param name="iBankCardNo">要校验的银行卡卡号</param>
 		/// <returns>TRUE如果合法  FALSE如果非法</returns>
-		public static bool isValidBankCardNo(string iBankCardNo)
+		public static bool isValidBankCardNo(string aBankCardNo)
 		{
 			// At most ILength.CARDNO_LEN (20) characters, each an ASCII digit 0-9.
-			if(!isValidString(iBankCardNo, ILength.CARDNO_LEN)) return false;
+			if(!isValidString(aBankCardNo, ILength.CARDNO_LEN)) return false;
 			string strNumber="1234567890";
-			for(int i=0;i<iBankCardNo.Length;i++)
+			for(int i=0;i<aBankCardNo.Length;i++)
 			{
-				string a=iBankCardNo.Substring(i,1);
+				string a=aBankCardNo.Substring(i,1);
 				if(strNumber.IndexOf(a)==-1)
 				{
 					return false;

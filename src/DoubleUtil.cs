@@ -4,7 +4,7 @@ namespace com.solmeren.trustpay.client
 {
 	public class DoubleUtil
 	{
-		private static string tFormat="#0.00"; 
+		private static string iFormat="#0.00"; 
 		/// <summary>
 		/// Equal when both round to the same two decimals, for example 1.004 and 1.0 both give
 		/// "1.00".
@@ -15,8 +15,8 @@ namespace com.solmeren.trustpay.client
 				double  aDoubleValue2
 			)
 		{
-			string formatvalue1=aDoubleValue1.ToString(tFormat);
-			string formatvalue2=aDoubleValue2.ToString(tFormat);
+			string formatvalue1=aDoubleValue1.ToString(iFormat);
+			string formatvalue2=aDoubleValue2.ToString(iFormat);
 			if(formatvalue1.ToString().Equals(formatvalue2.ToString()))
 			{
 				return true;
@@ -32,7 +32,7 @@ namespace com.solmeren.trustpay.client
 				double  aDoubleValue
 			)
 		{
-			string formatdoublestr=aDoubleValue.ToString(tFormat);
+			string formatdoublestr=aDoubleValue.ToString(iFormat);
 			// Parsing uses the same current culture as ToString, so the round trip holds.
 			return double.Parse(formatdoublestr);
 		}
@@ -42,7 +42,7 @@ namespace com.solmeren.trustpay.client
 				double  aDoubleValue
 			)
 		{
-			string formatdoublestr=aDoubleValue.ToString(tFormat);
+			string formatdoublestr=aDoubleValue.ToString(iFormat);
 			return formatdoublestr;
 		}
 	}

@@ -172,10 +172,10 @@ namespace com.solmeren.trustpay.client
             }
     
     		IniFileParser parser = new IniFileParser(arguments[0]);
-            int mm=0;
-            while(mm<parser.numberOfElements())
+            int i=0;
+            while(i<parser.numberOfElements())
             {
-                mm++;
+                i++;
             }//end while!
         }//end main
     }

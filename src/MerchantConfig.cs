@@ -252,11 +252,11 @@ namespace com.solmeren.trustpay.client
 					try
 					{
 						//设置配置文档名称
-						string tRESOURCE_NAME = System.Environment.GetEnvironmentVariable("TrustMerchantIniFile");
-						if(tRESOURCE_NAME == null && File.Exists(RESOURCE_NAME))
-							tRESOURCE_NAME = RESOURCE_NAME;
+						string tResourceName = System.Environment.GetEnvironmentVariable("TrustMerchantIniFile");
+						if(tResourceName == null && File.Exists(RESOURCE_NAME))
+							tResourceName = RESOURCE_NAME;
 						//设定装载资源档:有配置文档时读取该文档,否则读取应用程序配置(AppSettings)
-						iResourceBundle = tRESOURCE_NAME == null ? new IniFileParser() : new IniFileParser(tRESOURCE_NAME);
+						iResourceBundle = tResourceName == null ? new IniFileParser() : new IniFileParser(tResourceName);
 					}
 					catch (Exception)
 					{
@@ -415,19 +415,19 @@ namespace com.solmeren.trustpay.client
 
 
 		//取得公钥证书
-		private static X509Certificate2 getCertificate(string tCertFile)
+		private static X509Certificate2 getCertificate(string aCertFile)
 		{
-			X509Certificate2 aCertificate = null;
+			X509Certificate2 tCertificate = null;
 			try
 			{
-				aCertificate = new X509Certificate2(tCertFile);
+				tCertificate = new X509Certificate2(aCertFile);
 			}
 			catch (Exception)
 			{
-				throw new TrxException("1002", "无法读取证书文档[" + tCertFile + "]！");
+				throw new TrxException("1002", "无法读取证书文档[" + aCertFile + "]！");
 			}
 
-			return aCertificate;
+			return tCertificate;
 		}
 
 		//取得配置字串参数
@@ -655,8 +655,8 @@ namespace com.solmeren.trustpay.client
 				//对服务器设定下，控制返回长度
 				int tResponseBytesLength = tSocket.Receive(tReceiveMessage);
 
-				String tReceiversponse = Encoding.ASCII.GetString(tReceiveMessage, 0, tResponseBytesLength);
-				XMLDocument tReceiverDoc = new XMLDocument(tReceiversponse);
+				String tReceiverResponse = Encoding.ASCII.GetString(tReceiveMessage, 0, tResponseBytesLength);
+				XMLDocument tReceiverDoc = new XMLDocument(tReceiverResponse);
 				//处理tResponse
 				String tSignedStr = "";
 				if (tReceiverDoc.getValueNoNull("RC").Equals("0"))
@@ -879,8 +879,8 @@ namespace com.solmeren.trustpay.client
 				//对服务器设定下，控制返回长度
 				int tResponseBytesLength = tSocket.Receive(tReceiveMessage);
 
-				String tReceiversponse = Encoding.ASCII.GetString(tReceiveMessage, 0, tResponseBytesLength);
-				XMLDocument tReceiverDoc = new XMLDocument(tReceiversponse);
+				String tReceiverResponse = Encoding.ASCII.GetString(tReceiveMessage, 0, tResponseBytesLength);
+				XMLDocument tReceiverDoc = new XMLDocument(tReceiverResponse);
 				//处理tResponse
 				String tSignedStr = "";
 				if (tReceiverDoc.getValueNoNull("RC").Equals("0"))//成功

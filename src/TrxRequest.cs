@@ -199,8 +199,8 @@ namespace com.solmeren.trustpay.client
 			try
 			{
 				iLogWriter.logNewLine("连线网上支付平台：[" + strUrl + "] ");
-                string Method = TheJSONMessage.IndexOf("DownloadStatement") < 0 ? MerchantConfig.TrustPayTrxURL : MerchantConfig.TrustPayFileTrxURL;
-				lHttpWebRequest = (HttpWebRequest) WebRequest.Create(strUrl + Method);
+                string lTrxURL = TheJSONMessage.IndexOf("DownloadStatement") < 0 ? MerchantConfig.TrustPayTrxURL : MerchantConfig.TrustPayFileTrxURL;
+				lHttpWebRequest = (HttpWebRequest) WebRequest.Create(strUrl + lTrxURL);
 				
 
 				// [pro]  如果配置代理请求

@@ -83,18 +83,18 @@ namespace com.solmeren.trustpay.client
 		/// </param>
         protected internal virtual void init(XMLDocument aXMLDocument)
         {
-            XMLDocument lDocument = aXMLDocument.getValue("ReturnCode");
+            XMLDocument lReturnCode = aXMLDocument.getValue("ReturnCode");
 			
-            if (lDocument == null)
+            if (lReturnCode == null)
                 throw new TrxException("1303", "无法辨识网上支付平台的交易结果", "无法取得[ReturnCode]!");
 			
-			setReturnCode(lDocument.ToString());
+			setReturnCode(lReturnCode.ToString());
 			
-            XMLDocument lDocument2 = aXMLDocument.getValue("ErrorMessage");
+            XMLDocument lErrorMessage = aXMLDocument.getValue("ErrorMessage");
 			
-			if (lDocument2 != null)
+			if (lErrorMessage != null)
 			{
-				setErrorMessage(lDocument2.ToString());
+				setErrorMessage(lErrorMessage.ToString());
 			}
             if (ReturnCode.Equals(TrxResponse.RC_SUCCESS))
                 iResponseMessage = aXMLDocument;

@@ -143,23 +143,23 @@ namespace com.solmeren.trustpay.client.ebus
                 {
                     // OrderItems is always written, even when it is empty. checkRequest rejects an
                     // empty list, but this property does not check.
-                    string requestJSON1 = "\"OrderItems\":";
-                    requestJSON1 += JSON.WriteDictionarys(dic);
+                    string itemsJSON = "\"OrderItems\":";
+                    itemsJSON += JSON.WriteDictionarys(dic);
 
                     if (dicSplitAccInfo.Count != 0)
                     {
-                        requestJSON1 += ",\"SplitAccInfoItems\":";
-                        requestJSON1 += JSON.WriteDictionarys(dicSplitAccInfo);
+                        itemsJSON += ",\"SplitAccInfoItems\":";
+                        itemsJSON += JSON.WriteDictionarys(dicSplitAccInfo);
                     }
 
-                    requestJSON1 += "}";
+                    itemsJSON += "}";
 
 
                     // The request fields come first, followed by a comma and then the items
                     // fragment, which carries the closing brace.
                     String requestJSON = JSON.WriteDictionary(dicRequest);
                     requestJSON += ",";
-                    requestJSON += requestJSON1;
+                    requestJSON += itemsJSON;
                     return requestJSON;
                 }
                 catch (Exception e)

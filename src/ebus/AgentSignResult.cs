@@ -16,43 +16,43 @@ namespace com.solmeren.trustpay.client.ebus
 
         public string init(string aMessage)
         {
-            LogWriter l = null;
+            LogWriter logWriter = null;
             try
             {
-                l = new LogWriter();
-                l.logNewLine("TrustPayClient V3.2.0 交易开始==========================");
-                l.logNewLine("接收到的结果通知：\n[" + aMessage + "]");
+                logWriter = new LogWriter();
+                logWriter.logNewLine("TrustPayClient V3.2.0 交易开始==========================");
+                logWriter.logNewLine("接收到的结果通知：\n[" + aMessage + "]");
 
                 Base64 b64 = new Base64();
                 // The decoded text is what JSON.setJsonString receives, so it is what is
                 // verified and read.
-                String s = Encoding.GetEncoding("gb2312").GetString(b64.decode(aMessage));
-                l.logNewLine("经过Base64解码后的结果通知：\n[" + s + "]");
+                String decodedstr = Encoding.GetEncoding("gb2312").GetString(b64.decode(aMessage));
+                logWriter.logNewLine("经过Base64解码后的结果通知：\n[" + decodedstr + "]");
 
-                JSON.setJsonString(s);
-                l.logNewLine("验证支付结果通知的签名：");
+                JSON.setJsonString(decodedstr);
+                logWriter.logNewLine("验证支付结果通知的签名：");
                 // This call throws a TrxException when the signature fails, and the handler below
                 // replaces the returned message.
                 MerchantConfig.verifySign();
 
 
-                l.logNewLine("验证通过！\n" + " 经过验证的结果通知：\n[" + s.ToString() + "]");
+                logWriter.logNewLine("验证通过！\n" + " 经过验证的结果通知：\n[" + decodedstr + "]");
             }
             catch (TrxException e)
             {
                 // The error JSON is loaded into the JSON state, so later reads see ReturnCode and
                 // ErrorMessage instead of the notification fields.
                 aMessage = "{\"ReturnCode\":\"" + e.Code + "\",\"ErrorMessage\":\"" + JSON.EscapeString(e.Message) + "\"}";
-                l.log("验证失败！\n");
+                logWriter.log("验证失败！\n");
                 JSON.setJsonString(aMessage);
             }
             // Exceptions other than TrxException propagate, after the writer is closed.
             finally
             {
-                if (l != null)
+                if (logWriter != null)
                 {
-                    l.logNewLine("交易结束==================================================");
-                    l.closeWriter();
+                    logWriter.logNewLine("交易结束==================================================");
+                    logWriter.closeWriter();
                 }
             }
             return aMessage;

@@ -208,26 +208,26 @@ namespace com.solmeren.trustpay.client.ebus
             {
                 try
                 {
-                    string requestJSON1 = "\"Order\":";
-                    requestJSON1 += JSON.WriteDictionary(dicOrder);
-                    requestJSON1 += ",\"OrderItems\":";
-                    requestJSON1 += JSON.WriteDictionarys(dic);
+                    string orderJSON = "\"Order\":";
+                    orderJSON += JSON.WriteDictionary(dicOrder);
+                    orderJSON += ",\"OrderItems\":";
+                    orderJSON += JSON.WriteDictionarys(dic);
 
                     if (dicSplitAccInfo.Count != 0)
                         { 
-                        requestJSON1 += ",\"SplitAccInfoItems\":";
-                        requestJSON1 += JSON.WriteDictionarys(dicSplitAccInfo);
+                        orderJSON += ",\"SplitAccInfoItems\":";
+                        orderJSON += JSON.WriteDictionarys(dicSplitAccInfo);
                     }
 
                     // The first brace closes Order's wrapper of OrderItems and the rest, and the
                     // second closes the whole request object.
-                    requestJSON1 += "}}";
+                    orderJSON += "}}";
 
                     // The top-level request fields come first, followed by a comma and the
                     // fragment that starts with "Order".
                     string requestJSON = JSON.WriteDictionary(dicRequest);
                     requestJSON += ",";
-                    requestJSON += requestJSON1;
+                    requestJSON += orderJSON;
                     return requestJSON;
                 }
                 catch (Exception e)

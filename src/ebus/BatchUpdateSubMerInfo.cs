@@ -95,16 +95,16 @@ namespace com.solmeren.trustpay.client.ebus
             else
             {
 
-                FileStream fsQueryModel = new FileStream(FilePath, FileMode.Open);
+                FileStream fs = new FileStream(FilePath, FileMode.Open);
 
-                byte[] filebyte = new byte[fsQueryModel.Length];
+                byte[] filebyte = new byte[fs.Length];
 
-                int r = fsQueryModel.Read(filebyte, 0, (int)fsQueryModel.Length);
+                int r = fs.Read(filebyte, 0, (int)fs.Length);
 
                 filestring = System.Text.Encoding.UTF8.GetString(filebyte);
                 dicRequest["SubMerInfoFile"] = filestring;
 
-                fsQueryModel.Close();
+                fs.Close();
             }
         }
 
@@ -118,9 +118,9 @@ namespace com.solmeren.trustpay.client.ebus
 
                     /******组织交易报文******/
 
-                    String lStrWithholdingRequest_Return = JSON.WriteDictionary(this.dicRequest);
-                    lStrWithholdingRequest_Return += "}";
-                    return lStrWithholdingRequest_Return;
+                    String sRequestJSON = JSON.WriteDictionary(this.dicRequest);
+                    sRequestJSON += "}";
+                    return sRequestJSON;
                 }
                 catch (Exception e)
                 {

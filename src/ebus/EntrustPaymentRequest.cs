@@ -75,18 +75,18 @@ namespace com.solmeren.trustpay.client.ebus
                 try
                 {
                     string requestJSON = JSON.WriteDictionary(dicRequest);
-                    string requestJSON1 = "";
+                    string splitJSON = "";
                     // The SplitAccInfoItems member is written only when there are split items.
                     // With none, the output is the request fields plus the closing brace.
                     if (dicSplitAccInfo.Count != 0)
                     {
-                        requestJSON1 += ",\"SplitAccInfoItems\":";
-                        requestJSON1 += JSON.WriteDictionarys(dicSplitAccInfo);
+                        splitJSON += ",\"SplitAccInfoItems\":";
+                        splitJSON += JSON.WriteDictionarys(dicSplitAccInfo);
                     }
                     // The closing brace goes after the optional array so that the array stays
                     // inside the same object.
-                    requestJSON1 += "}";
-                    requestJSON += requestJSON1;
+                    splitJSON += "}";
+                    requestJSON += splitJSON;
                     return requestJSON;
                 }
                 catch (Exception e)

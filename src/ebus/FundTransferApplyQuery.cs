@@ -31,10 +31,10 @@ namespace com.solmeren.trustpay.client.ebus
                 try
                 {
 
-                    String lStrWithholdingRequest_Return = JSON.WriteDictionary(fundTransferApplyQuery);
-                    lStrWithholdingRequest_Return += "}";
+                    String sRequestJSON = JSON.WriteDictionary(fundTransferApplyQuery);
+                    sRequestJSON += "}";
                     
-                    return lStrWithholdingRequest_Return;
+                    return sRequestJSON;
                 }
                 catch (Exception e)
                 {

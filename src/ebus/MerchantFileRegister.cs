@@ -113,18 +113,18 @@ namespace com.solmeren.trustpay.client.ebus
             }
             else
             {
-                FileStream fs1 = new FileStream(FilePath, FileMode.Open);
+                FileStream fs = new FileStream(FilePath, FileMode.Open);
                 // The int cast limits files to under 2 GB; a single Read call may return fewer
                 // bytes than requested, leaving the buffer partly filled.
-                byte[] byData = new byte[(int)fs1.Length];
-                int i = fs1.Read(byData, 0, (int)fs1.Length);
+                byte[] byData = new byte[(int)fs.Length];
+                int i = fs.Read(byData, 0, (int)fs.Length);
 
 
                 // The file is decoded as UTF-8, so files in other encodings are decoded
                 // incorrectly.
                 filestring = UTF8Encoding.UTF8.GetString(byData);
                 dicRequest["FileContent"] = filestring;
-                fs1.Close();
+                fs.Close();
             }
         }
 

@@ -117,15 +117,15 @@ namespace com.solmeren.trustpay.client.ebus
             }
             else
             {
-                using (FileStream fs1 = new FileStream(FilePath, FileMode.Open))
+                using (FileStream fs = new FileStream(FilePath, FileMode.Open))
                 {
-                    byte[] byData = new byte[(int)fs1.Length];
-                    int i = fs1.Read(byData, 0, (int)fs1.Length);
+                    byte[] byData = new byte[(int)fs.Length];
+                    int i = fs.Read(byData, 0, (int)fs.Length);
 
 
                     // The bytes are decoded as UTF-8 regardless of the file's actual encoding.
                     filestring = UTF8Encoding.UTF8.GetString(byData);
-                    fs1.Close();
+                    fs.Close();
                 }
             }
         }

@@ -68,9 +68,9 @@ namespace com.solmeren.trustpay.client.ebus {
 		protected internal override void checkRequest() {
 			// isValid returns "" when everything passes; otherwise it returns the first failing
 			// reason, which is wrapped into the 1101 message.
-			String filedInvalid = isValid();
-			if(filedInvalid.Length != 0)
-				throw new TrxException("1101","商户提交的交易资料不合法","订单信息不合法！[" + filedInvalid + "]");
+			String fieldInvalid = isValid();
+			if(fieldInvalid.Length != 0)
+				throw new TrxException("1101","商户提交的交易资料不合法","订单信息不合法！[" + fieldInvalid + "]");
 		}
 
 		/// <summary>

@@ -53,22 +53,22 @@ namespace com.solmeren.trustpay.client.ebus {
 			if(!DataVerifier.isValidAmount(dicRequest["TrxAmount"].ToString(),2))
 				throw new TrxException("1101","商户提交的交易资料不合法","交易金额不合法！");
 			// Used only to detect duplicate SplitMerchantID values. Its contents are not sent.
-			Dictionary<string,string> tsp = new Dictionary<string, string>();
+			Dictionary<string,string> tSplitMerchantIDs = new Dictionary<string, string>();
 			foreach(Dictionary<string,string> map in dicSplitAccInfo.Values){
-				if(tsp.ContainsKey(map["SplitMerchantID"])){
+				if(tSplitMerchantIDs.ContainsKey(map["SplitMerchantID"])){
 					throw new TrxException("1101","商户提交的交易资料不合法","订单信息不合法！[ 二级商户编号不能重复 ]");
 				}
 				// A row without SplitMerchantID or SplitAmount throws KeyNotFoundException.
-				tsp.Add(map["SplitMerchantID"],map["SplitAmount"]);
+				tSplitMerchantIDs.Add(map["SplitMerchantID"],map["SplitAmount"]);
 			}
 
 			// Same duplicate check, this time for SplitAcc in the template rows.
-			Dictionary<string,string> tsh = new Dictionary<string, string>();
+			Dictionary<string,string> tSplitAccs = new Dictionary<string, string>();
 			foreach(Dictionary<string,string> map in dicSplitAccTemplateInfo.Values){
-				if(tsh.ContainsKey(map["SplitAcc"])){
+				if(tSplitAccs.ContainsKey(map["SplitAcc"])){
 					throw new TrxException("1101","商户提交的交易资料不合法","订单信息不合法！[ 分账账号不能重复 ]");
 				}
-				tsh.Add(map["SplitAcc"],map["SplitAmount"]);
+				tSplitAccs.Add(map["SplitAcc"],map["SplitAmount"]);
 			}
 		}
 

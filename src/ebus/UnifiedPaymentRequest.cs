@@ -184,30 +184,30 @@ namespace com.solmeren.trustpay.client.ebus
 					// "Order":{...,"OrderItems":...[,"SplitAccInfoItems":...][,"H5SceneInfo":{...}]}}.
 					// The trailing "}}" closes the Order object and then the root object that
 					// dicRequest opens.
-					var OrderInfoGrammer = "\"Order\":";
-					OrderInfoGrammer += JSON.WriteDictionary(dicOrder);
-					OrderInfoGrammer += ",\"OrderItems\":";
-					OrderInfoGrammer += JSON.WriteDictionarys(dic);
+					var orderinfomsg = "\"Order\":";
+					orderinfomsg += JSON.WriteDictionary(dicOrder);
+					orderinfomsg += ",\"OrderItems\":";
+					orderinfomsg += JSON.WriteDictionarys(dic);
 					// Empty split and scene collections are left out of the message entirely
 					// rather than written as empty values.
 					if (dicSplitAccInfo.Count != 0) 
 					{
-					OrderInfoGrammer += ",\"SplitAccInfoItems\":";
-					OrderInfoGrammer += JSON.WriteDictionarys(dicSplitAccInfo); 
+					orderinfomsg += ",\"SplitAccInfoItems\":";
+					orderinfomsg += JSON.WriteDictionarys(dicSplitAccInfo); 
 					}
 					if (dicH5SceneInfo.Count != 0) 
 					{
-					OrderInfoGrammer += ",\"H5SceneInfo\":";
-					OrderInfoGrammer += JSON.WriteDictionary(dicH5SceneInfo);
-					OrderInfoGrammer += "}";
+					orderinfomsg += ",\"H5SceneInfo\":";
+					orderinfomsg += JSON.WriteDictionary(dicH5SceneInfo);
+					orderinfomsg += "}";
 					}
-					OrderInfoGrammer += "}}";
+					orderinfomsg += "}}";
 					
 					// The top-level fields come first, and the order block is joined to them with
 					// a comma.
 					var objstr = JSON.WriteDictionary(dicRequest);
 					objstr += ",";
-					objstr += OrderInfoGrammer;
+					objstr += orderinfomsg;
 					return objstr;
 				}
 				catch(System.Exception ex)
