@@ -17,7 +17,7 @@ namespace com.solmeren.trustpay.client
 		{
 			string formatvalue1=aDoubleValue1.ToString(iFormat);
 			string formatvalue2=aDoubleValue2.ToString(iFormat);
-			if(formatvalue1.ToString().Equals(formatvalue2.ToString()))
+			if(formatvalue1.Equals(formatvalue2))
 			{
 				return true;
 			}
@@ -42,8 +42,7 @@ namespace com.solmeren.trustpay.client
 				double  aDoubleValue
 			)
 		{
-			string formatdoublestr=aDoubleValue.ToString(iFormat);
-			return formatdoublestr;
+			return aDoubleValue.ToString(iFormat);
 		}
 	}
 }

@@ -721,7 +721,7 @@ namespace com.solmeren.trustpay.client
 				HashAlgorithm tSHA1 = new SHA1CryptoServiceProvider();
 
 				//用TrustPay公钥验证签名
-				bool result = tTrustpayRSA.VerifyData(Encoding.GetEncoding("gb2312").GetBytes(tMessage.ToString()), tSHA1, tSignature);
+				bool result = tTrustpayRSA.VerifyData(Encoding.GetEncoding("gb2312").GetBytes(tMessage), tSHA1, tSignature);
 
 				if (!result)
 					throw new TrxException("1302", "网上支付平台的响应报文签名验证失败");

@@ -96,20 +96,20 @@ namespace com.solmeren.trustpay.client
 				iLogWriter.logNewLine("交易报文：");
 				System.String TheJSONMessage = RequestJSONMessage;
 				//调试
-				iLogWriter.logNewLine(TheJSONMessage.ToString());
+				iLogWriter.logNewLine(TheJSONMessage);
 				
 
 				//1.3 产生完整交易请求电文
 				iLogWriter.logNewLine("完整交易报文：");
 				TheJSONMessage = composeRequestJSONMessage(aMerchantNo, TheJSONMessage);
 				//调试
-				iLogWriter.logNewLine(TheJSONMessage.ToString());
+				iLogWriter.logNewLine(TheJSONMessage);
 				
 				//1.4 加入交易验证码(MAC) //调试
 				iLogWriter.logNewLine("签名后的报文：");
 				TheJSONMessage = MerchantConfig.signMessage(aMerchantNo, TheJSONMessage);
 				// 调试
-				iLogWriter.logNewLine(TheJSONMessage.ToString());
+				iLogWriter.logNewLine(TheJSONMessage);
 
                 //2. 发送交易请求电文
                 iLogWriter.logNewLine("发送交易报文至网上支付平台：");
@@ -117,7 +117,7 @@ namespace com.solmeren.trustpay.client
 
                 //3. 解读交易响应电文
                 iLogWriter.logNewLine("接收报文：");
-                iLogWriter.logNewLine(lResponseJsonString.ToString());
+                iLogWriter.logNewLine(lResponseJsonString);
                
                 JSON.setJsonString(lResponseJsonString);
 
@@ -142,7 +142,7 @@ namespace com.solmeren.trustpay.client
 				if (iLogWriter != null)
 					iLogWriter.logNewLine("错误代码：[1999]    错误信息：[系统发生无法预期的错误 - " + e.Message + "]");
                 //组织报错信息
-                lResponseJsonString = "{\"ReturnCode\":\"" + "1999" + "\",\"ErrorMessage\":\"系统发生无法预期的错误 - " + JSON.EscapeString(e.Message) + "\"}";
+                lResponseJsonString = "{\"ReturnCode\":\"1999\",\"ErrorMessage\":\"系统发生无法预期的错误 - " + JSON.EscapeString(e.Message) + "\"}";
                 JSON.setJsonString(lResponseJsonString);
 			}
 			
@@ -169,12 +169,11 @@ namespace com.solmeren.trustpay.client
 			
 			iLogWriter.logNewLine("提交网上支付平台的报文：\n" + aMessage);
 
-			System.String TheJSONMessage = aMessage.ToString();
 			//将json电文转换为byte数组
 
 			try
 			{
-				lBytesTrxMsg = System.Text.Encoding.UTF8.GetBytes(TheJSONMessage);
+				lBytesTrxMsg = System.Text.Encoding.UTF8.GetBytes(aMessage);
 			}
 			catch (System.Exception e)
 			{
@@ -199,7 +198,7 @@ namespace com.solmeren.trustpay.client
 			try
 			{
 				iLogWriter.logNewLine("连线网上支付平台：[" + strUrl + "] ");
-                string lTrxURL = TheJSONMessage.IndexOf("DownloadStatement") < 0 ? MerchantConfig.TrustPayTrxURL : MerchantConfig.TrustPayFileTrxURL;
+                string lTrxURL = aMessage.IndexOf("DownloadStatement") < 0 ? MerchantConfig.TrustPayTrxURL : MerchantConfig.TrustPayFileTrxURL;
 				lHttpWebRequest = (HttpWebRequest) WebRequest.Create(strUrl + lTrxURL);
 				
 
@@ -221,7 +220,7 @@ namespace com.solmeren.trustpay.client
 				
 				iLogWriter.logNewLine("提交交易报文：");
                 
-                lBytesTrxMsg = System.Text.Encoding.UTF8.GetBytes(TheJSONMessage);
+                lBytesTrxMsg = System.Text.Encoding.UTF8.GetBytes(aMessage);
 					
 					lHttpWebRequest.ContentLength = lBytesTrxMsg.Length;
 
@@ -349,20 +348,20 @@ namespace com.solmeren.trustpay.client
 				iLogWriter.logNewLine("交易报文：");
 				TheJSONMessage = RequestJSONMessage;
 				//调试
-				iLogWriter.logNewLine(TheJSONMessage.ToString());
+				iLogWriter.logNewLine(TheJSONMessage);
 				
 				//产生完整交易请求电文
 				iLogWriter.logNewLine("完整交易报文：");
 				TheJSONMessage = composeRequestJSONMessage(aMerchantNo, TheJSONMessage);
 				//调试
-				iLogWriter.logNewLine(TheJSONMessage.ToString());
+				iLogWriter.logNewLine(TheJSONMessage);
 				
 				//2. 产生交易验证码(MAC)
 				iLogWriter.logNewLine("签名后的报文：");
                 strMac = MerchantConfig.signMessage(aMerchantNo, TheJSONMessage);
                 
 				//调试
-				iLogWriter.logNewLine(strMac.ToString());
+				iLogWriter.logNewLine(strMac);
                 //对生成签名后的密文进行转换
 				strMac=strMac.Replace("\"", "&quot;");
 			}

@@ -64,8 +64,7 @@ namespace com.solmeren.trustpay.client
             {
                 if (bln)
                     sb.Append("},");
-                string str = WriteDictionary((IDictionary)dic[key]);
-                sb.Append(str);
+                sb.Append(WriteDictionary((IDictionary)dic[key]));
                 bln = true;
             }
             sb.Append(bln ? "}]" : "]");
@@ -81,7 +80,6 @@ namespace com.solmeren.trustpay.client
         {
             string str = iJsonString;
             int index = 0;
-            int size = 0;
             char cur = '\u0000';
             index = str.IndexOf(aTag);
             if (index == -1)
@@ -94,8 +92,7 @@ namespace com.solmeren.trustpay.client
                 if (index == -1)
                     return "";
             }
-            size = aTag.Length;
-            index += size + 2;
+            index += aTag.Length + 2;
             while (Char.IsWhiteSpace(str[index]))
                 index++;
             string result = "";
@@ -139,8 +136,7 @@ namespace com.solmeren.trustpay.client
                 else
                 {
                     buff.Append(cur);
-                    string result = buff.ToString();
-                    return result;
+                    return buff.ToString();
                 }
 
                 index++;
@@ -172,8 +168,7 @@ namespace com.solmeren.trustpay.client
                 }
                 else
                 {
-                    string result = buff.ToString();
-                    return result;
+                    return buff.ToString();
                 }
 
             }
@@ -194,9 +189,7 @@ namespace com.solmeren.trustpay.client
             int index = str.IndexOf("\"" + aTag + "\":");
             if (index == -1)
                 return Result;
-            int size = aTag.Length;
-            index += size + 3;
-            int count = index;
+            index += aTag.Length + 3;
             int temp = 0;
             while (true)
             {
@@ -235,14 +228,9 @@ namespace com.solmeren.trustpay.client
         public static Dictionary<int, Hashtable> ParseArray(Hashtable hts)
         {
             Dictionary<int, Hashtable> ht = new Dictionary<int, Hashtable>();
-            Hashtable htt = new Hashtable();
-            string str = "";
             foreach (int key in hts.Keys)
             {
-                str = hts[key].ToString();
-                htt = ParseString(str);
-                ht.Add(key, htt);
-                htt = new Hashtable();
+                ht.Add(key, ParseString(hts[key].ToString()));
             }
             return ht;
         }
@@ -250,17 +238,16 @@ namespace com.solmeren.trustpay.client
 
         public static Hashtable ParseString(String json)
         {
-            StringBuilder buff = new StringBuilder();
             Hashtable ht = new Hashtable();
-            int star = json.IndexOf("{");
+            int start = json.IndexOf("{");
             int length = json.Length;
-            json = json.Substring(star + 1, length - star - 2);
+            json = json.Substring(start + 1, length - start - 2);
             //只在引号以外的逗号处拆开
-            String[] jsom = Regex.Split(json, ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
-            String[] val = new String[2];
-            for (int i = 0; i < jsom.Length; i++)
+            String[] pairs = Regex.Split(json, ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
+            String[] val;
+            for (int i = 0; i < pairs.Length; i++)
             {
-                val = jsom[i].Replace("\"", "").Split(new char[] { ':' }, 2);
+                val = pairs[i].Replace("\"", "").Split(new char[] { ':' }, 2);
                 if (val.Length == 2)
                     ht.Add(val[0], val[1]);
             }

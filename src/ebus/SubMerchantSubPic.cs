@@ -69,9 +69,7 @@ Console.WriteLine(FilePath);
 					int r = fs.Read(b, 0, (int)fs.Length);
 					filestring = Encoding.UTF8.GetString(b);
 					dicRequest["SubMerCertFile"] = filestring;
-					bool sign = true;
 					fs.Close();
-					bool isBlAddr = false;
 				}
 	
 			}
