@@ -6,7 +6,7 @@ using static com.solmeren.trustpay.client.tests.TrustPayTestSupport;
 
 namespace com.solmeren.trustpay.client.tests
 {
-	//J12: 检查与格式
+	//检查与格式
 	public class ChecksAndFormatsTests
 	{
 		[Fact]

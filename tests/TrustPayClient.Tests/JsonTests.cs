@@ -4,7 +4,7 @@ using Xunit;
 
 namespace com.solmeren.trustpay.client.tests
 {
-	//J9: JSON
+	//JSON
 	public class JsonTests
 	{
 		[Fact]

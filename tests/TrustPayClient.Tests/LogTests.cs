@@ -6,13 +6,13 @@ using static com.solmeren.trustpay.client.tests.TrustPayTestSupport;
 
 namespace com.solmeren.trustpay.client.tests
 {
-	//J10: 交易日志
+	//交易日志
 	public class LogTests
 	{
 		[Fact]
 		public void GetTrxLogFileAndCloseWriterWriteGb2312UnderLogPath()
 		{
-			string tName = "J10-" + Guid.NewGuid().ToString("N");
+			string tName = "TrxLog-" + Guid.NewGuid().ToString("N");
 			LogWriter tWriter = new LogWriter();
 			tWriter.logNewLine("第一行\r\n第二行");
 			tWriter.log("续");

@@ -6,11 +6,11 @@ using static com.solmeren.trustpay.client.tests.TrustPayTestSupport;
 
 namespace com.solmeren.trustpay.client.tests
 {
-	//J6, J7: 以平台证书验证结果通知
+	//以平台证书验证结果通知
 	public class NotificationTests
 	{
-		private const string PaymentMessage = "<Message><TrxResponse><ReturnCode>0000</ReturnCode><ErrorMessage>交易成功</ErrorMessage><OrderNo>ON-J6</OrderNo><Amount>3.00</Amount></TrxResponse></Message>";
-		private const string AgentMessage = "{\"Version\":\"V3.0.0\",\"Format\":\"JSON\",\"TrxResponse\":{\"ReturnCode\":\"0000\",\"ErrorMessage\":\"签约成功\",\"AgentSignNo\":\"AS-J7\"}}";
+		private const string PaymentMessage = "<Message><TrxResponse><ReturnCode>0000</ReturnCode><ErrorMessage>交易成功</ErrorMessage><OrderNo>ON-1006</OrderNo><Amount>3.00</Amount></TrxResponse></Message>";
+		private const string AgentMessage = "{\"Version\":\"V3.0.0\",\"Format\":\"JSON\",\"TrxResponse\":{\"ReturnCode\":\"0000\",\"ErrorMessage\":\"签约成功\",\"AgentSignNo\":\"AS-1007\"}}";
 
 		private static string Encode(string aText)
 		{
@@ -34,7 +34,7 @@ namespace com.solmeren.trustpay.client.tests
 			Assert.Equal("0000", tResult.ReturnCode);
 			Assert.Equal("交易成功", tResult.ErrorMessage);
 			Assert.True(tResult.isSuccess());
-			Assert.Equal("ON-J6", tResult.getValue("OrderNo"));
+			Assert.Equal("ON-1006", tResult.getValue("OrderNo"));
 		}
 
 		[Fact]
@@ -60,14 +60,14 @@ namespace com.solmeren.trustpay.client.tests
 			string tNotification = AgentNotification(AgentMessage, AgentMessage);
 			Assert.Equal(tNotification, new AgentSignResult().init(tNotification));
 			Assert.Equal("0000", JSON.GetKeyValue("ReturnCode"));
-			Assert.Equal("AS-J7", JSON.GetKeyValue("AgentSignNo"));
+			Assert.Equal("AS-1007", JSON.GetKeyValue("AgentSignNo"));
 			MerchantConfig.verifySign();
 		}
 
 		[Fact]
 		public void AnAlteredAgentSignResultGives1302()
 		{
-			new AgentSignResult().init(AgentNotification(AgentMessage, AgentMessage.Replace("AS-J7", "AS-J8")));
+			new AgentSignResult().init(AgentNotification(AgentMessage, AgentMessage.Replace("AS-1007", "AS-1008")));
 			Assert.Equal("1302", JSON.GetKeyValue("ReturnCode"));
 			Assert.Equal("", JSON.GetKeyValue("AgentSignNo"));
 		}

@@ -5,7 +5,7 @@ using static com.solmeren.trustpay.client.tests.TrustPayTestSupport;
 
 namespace com.solmeren.trustpay.client.tests
 {
-	//J13: 支付与退款类请求
+	//支付与退款类请求
 	public class PaymentRequestsTests
 	{
 		// ---- PaymentRequest ----

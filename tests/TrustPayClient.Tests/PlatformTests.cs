@@ -8,13 +8,13 @@ using static com.solmeren.trustpay.client.tests.TrustPayTestSupport;
 
 namespace com.solmeren.trustpay.client.tests
 {
-	//J1, J2, J4, J5, J10: 经平台替身提交请求、签名、日志
+	//经平台替身提交请求、签名、日志
 	public class PlatformTests
 	{
 		[Fact]
 		public void ARequestIsAcceptedAndItsFieldsAreReadBack()
 		{
-			AssertAccepted(SamplePayment("ON-J1"), "PayReq", "OrderNo", "ON-J1");
+			AssertAccepted(SamplePayment("ON-1001"), "PayReq", "OrderNo", "ON-1001");
 			Assert.Equal("笔记本", JSON.GetArrayValue("OrderItems")[0]["ProductName"]);
 			MerchantConfig.verifySign();
 		}
@@ -78,18 +78,18 @@ namespace com.solmeren.trustpay.client.tests
 		[Fact]
 		public void EachMerchantSignsWithItsOwnKeyAndID()
 		{
-			string tOrderNo = "ON-J2-" + Guid.NewGuid().ToString("N");
+			string tOrderNo = "ON-1002-" + Guid.NewGuid().ToString("N");
 			Assert.Equal("0000", Post(SamplePayment(tOrderNo), 2));
 			Assert.Matches("\"MerchantID\":\"" + Merchant2 + "\"\\},\"TrxRequest\":\\{[^\\n]*\"OrderNo\":\"" + tOrderNo + "\"", ReadLog());
-			Assert.Equal("1008", Post(SamplePayment("ON-J2"), 3));
-			Assert.Equal("1008", Post(SamplePayment("ON-J2"), 0));
-			Assert.Equal("1008", Assert.Throws<TrxException>(() => SamplePayment("ON-J4").genSignature(0)).Code);
+			Assert.Equal("1008", Post(SamplePayment("ON-1002"), 3));
+			Assert.Equal("1008", Post(SamplePayment("ON-1002"), 0));
+			Assert.Equal("1008", Assert.Throws<TrxException>(() => SamplePayment("ON-1004").genSignature(0)).Code);
 		}
 
 		[Fact]
 		public void GenSignatureGivesASignedMessageForAForm()
 		{
-			string tSigned = SamplePayment("ON-J4").genSignature(1);
+			string tSigned = SamplePayment("ON-1004").genSignature(1);
 			Assert.DoesNotContain("\"", tSigned);
 			Match tParts = Regex.Match(tSigned.Replace("&quot;", "\""), "^\\{\"Message\":(.*),\"Signature-Algorithm\":\"SHA1withRSA\",\"Signature\":\"(.*)\"\\}$");
 			Assert.Contains("\"MerchantID\":\"" + Merchant1 + "\"", tParts.Groups[1].Value);
@@ -99,17 +99,17 @@ namespace com.solmeren.trustpay.client.tests
 		[Fact]
 		public void SignsAnXmlMessageWithThePfxKey()
 		{
-			string tSigned = MerchantConfig.signXMLMessage(2, "<OrderNo>ON-J5</OrderNo>");
+			string tSigned = MerchantConfig.signXMLMessage(2, "<OrderNo>ON-1005</OrderNo>");
 			XMLDocument tDocument = new XMLDocument(tSigned);
-			Assert.Equal("<OrderNo>ON-J5</OrderNo>", tDocument.getValueNoNull("Message"));
+			Assert.Equal("<OrderNo>ON-1005</OrderNo>", tDocument.getValueNoNull("Message"));
 			Assert.Equal("SHA1withRSA", tDocument.getValueNoNull("Signature-Algorithm"));
-			Assert.True(MerchantVerify("certs/" + Merchant2 + ".cer", "<OrderNo>ON-J5</OrderNo>", tDocument.getValueNoNull("Signature")));
+			Assert.True(MerchantVerify("certs/" + Merchant2 + ".cer", "<OrderNo>ON-1005</OrderNo>", tDocument.getValueNoNull("Signature")));
 		}
 
 		[Fact]
 		public void TheTransactionLogReachesTheLog4netFile()
 		{
-			string tOrderNo = "ON-J10-" + Guid.NewGuid().ToString("N");
+			string tOrderNo = "ON-1010-" + Guid.NewGuid().ToString("N");
 			Post(SamplePayment(tOrderNo));
 			Assert.Contains("\"OrderNo\":\"" + tOrderNo + "\"", ReadLog());
 		}

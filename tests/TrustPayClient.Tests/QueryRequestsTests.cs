@@ -4,7 +4,7 @@ using static com.solmeren.trustpay.client.tests.TrustPayTestSupport;
 
 namespace com.solmeren.trustpay.client.tests
 {
-	//J13: 查询、对账单与清算类请求
+	//查询、对账单与清算类请求
 	public class QueryRequestsTests
 	{
 		// ---- 订单与批次查询 ----

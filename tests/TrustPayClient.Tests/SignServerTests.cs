@@ -4,7 +4,7 @@ using static com.solmeren.trustpay.client.tests.TrustPayTestSupport;
 
 namespace com.solmeren.trustpay.client.tests
 {
-	//J3: MerchantKeyStoreType=1,经签名服务器签名
+	//MerchantKeyStoreType=1,经签名服务器签名
 	public class SignServerTests
 	{
 		private static readonly string[] sSignServerMode = { "MerchantKeyStoreType=1", "SignServerPort=" + SignServerPort };
@@ -23,15 +23,15 @@ namespace com.solmeren.trustpay.client.tests
 		[Fact]
 		public void ARequestSignedByTheSignServerIsAccepted()
 		{
-			Assert.Equal("0000|ON-J3", RunIsolated(PostSample, sSignServerMode));
+			Assert.Equal("0000|ON-1003", RunIsolated(PostSample, sSignServerMode));
 		}
 
 		[Fact]
 		public void AnXmlMessageSignedByTheSignServerVerifies()
 		{
 			XMLDocument tSigned = new XMLDocument(RunIsolated(SignXml, sSignServerMode));
-			Assert.Equal("<OrderNo>ON-J3</OrderNo>", tSigned.getValueNoNull("Message"));
-			Assert.True(MerchantVerify("certs/" + Merchant1 + ".cer", "<OrderNo>ON-J3</OrderNo>", tSigned.getValueNoNull("Signature")));
+			Assert.Equal("<OrderNo>ON-1003</OrderNo>", tSigned.getValueNoNull("Message"));
+			Assert.True(MerchantVerify("certs/" + Merchant1 + ".cer", "<OrderNo>ON-1003</OrderNo>", tSigned.getValueNoNull("Signature")));
 		}
 
 		[Fact]
@@ -48,13 +48,13 @@ namespace com.solmeren.trustpay.client.tests
 
 		private static void PostSample()
 		{
-			SamplePayment("ON-J3").postJSONRequest();
+			SamplePayment("ON-1003").postJSONRequest();
 			SetResult(JSON.GetKeyValue("ReturnCode") + "|" + JSON.GetKeyValue("OrderNo"));
 		}
 
 		private static void SignXml()
 		{
-			SetResult(MerchantConfig.signXMLMessage(1, "<OrderNo>ON-J3</OrderNo>"));
+			SetResult(MerchantConfig.signXMLMessage(1, "<OrderNo>ON-1003</OrderNo>"));
 		}
 	}
 }

@@ -6,7 +6,7 @@ using static com.solmeren.trustpay.client.tests.TrustPayTestSupport;
 
 namespace com.solmeren.trustpay.client.tests
 {
-	//J13: 二级商户与二级客户类请求
+	//二级商户与二级客户类请求
 	public class SubMerchantRequestsTests
 	{
 		private static string SmallFile(string aText)

@@ -4,7 +4,7 @@ using static com.solmeren.trustpay.client.tests.TrustPayTestSupport;
 
 namespace com.solmeren.trustpay.client.tests
 {
-	//J13: 转账、代付、签约与身份验证类请求
+	//转账、代付、签约与身份验证类请求
 	public class TransferAndContractRequestsTests
 	{
 		// ---- 转账与代付 ----

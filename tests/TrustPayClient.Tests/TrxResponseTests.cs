@@ -2,7 +2,7 @@ using Xunit;
 
 namespace com.solmeren.trustpay.client.tests
 {
-	//J8: 以XML保存的响应报文
+	//以XML保存的响应报文
 	public class TrxResponseTests
 	{
 		[Fact]

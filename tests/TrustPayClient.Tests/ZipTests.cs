@@ -9,7 +9,7 @@ using static com.solmeren.trustpay.client.tests.TrustPayTestSupport;
 
 namespace com.solmeren.trustpay.client.tests
 {
-	//J11: 压缩与Base64
+	//压缩与Base64
 	public class ZipTests
 	{
 		private static string NewFolder()
